@@ -2,9 +2,12 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.IO;
 using System;
+using libxl;
 
 namespace ReportGenerator
 {
+    enum xlsColumn { c0 }
+
     /// <summary>
     /// Produces report section 15 from friction.dat. Each of its six subsections goes to the report
     /// stream as a ~DATA_TAB table and, when a workbook is open, to the "(15)" sheet.

@@ -13,7 +13,7 @@ namespace ReportGenerator
 	class BlockMomentCapacity
 	{
 		#region Public Field
-		public ReportGenerator.CDoc myDoc;
+		public CDoc myDoc;
 		#endregion
 
 		#region Private Fields

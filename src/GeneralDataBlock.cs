@@ -32,6 +32,11 @@ namespace ReportGenerator
             GetDocument().myWriter.WriteLine("~END_DATA_FONTSTYLE");
         }
 
+        public static void WriteFontStyleBlock(string name, int size, bool bold, bool italic, bool underlined, bool location)
+        {
+            WriteFontStyleBlock(name, size, bold ? 1 : 0, italic ? 1 : 0, underlined ? 1 : 0, location ? 1 : 0);
+        }
+
         /// <summary>
         /// Each string becomes one output line between the text markers, and an empty list still
         /// writes both markers.

@@ -24,7 +24,7 @@ namespace ReportGenerator
             bool OKStatus = myDoc.ReadModelGeneralData();
 
             if (OKStatus)
-                 new MainForm(myDoc);
+                 Application.Run(new ReportGenerator(myDoc));
          }
 
         public static CDoc CreateNewDocument(string[] ArgList)

@@ -15,6 +15,22 @@ namespace ReportGenerator
 {
     public partial class ReportGenerator : Form
     {
+        // The passkey pair that PopulateTree checks before it enables Generate Report.
+        private int mypasskey;
+        private int mypasskeykey;
+        private bool makePng = true;
+        private frmEditLists myfrmEditLists;
+
+        public ReportGenerator(CDoc doc)
+        {
+            myDoc = doc;
+            TOC = new System.Collections.Generic.List<string>();
+            myfrmEditLists = new frmEditLists();
+            InitializeComponent();
+            ProcessBlocks(false);
+            PopulateTree();
+        }
+
         /// <summary>
         /// Fills mySourceTree with the report outline in print order: cover, contents, concise
         /// report, compact tables, detailed tables, graphs and, in one case, a legend. Nodes are
@@ -43,7 +59,7 @@ namespace ReportGenerator
 
             // All section flags are read from this one project; every later condition depends on
             // it.
-            CProject doc = GetDocument();
+            CDoc doc = GetDocument();
             // When PrintStatus is false, every concise section passes its check regardless of its
             // own flag. Only when PrintStatus is true do the individual CONCISEv_ flags decide.
             if (doc.CONCISEv_DesPL || doc.PrintStatus == false)

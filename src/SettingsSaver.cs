@@ -439,7 +439,7 @@ namespace ReportGenerator
             string removeString = "</ROOT>";
             theDoc = theDoc.Replace(removeString, "");
 
-            string CachedStringName = TheFileToRead.Replace("ReportSettings.xml", "cached.xml");
+            string CachedStringName = TheFileToRead.Replace("ReportSettings.xml", "Cached.xml");
 
             XmlTextReader reader2 = new XmlTextReader(CachedStringName);
             reader2.XmlResolver = null;
@@ -492,7 +492,7 @@ namespace ReportGenerator
             xmlW.WriteElementString("COMPANYINFOB", myDoc.CompanyInfo2);
             xmlW.WriteElementString("COMPANYLOGO", myDoc.CompanyLogo);
 
-            string OldCachedStringName = TheFileToRead.Replace("ReportSettings.xml", "cached.xml");
+            string OldCachedStringName = TheFileToRead.Replace("ReportSettings.xml", "Cached.xml");
             XmlDocument myDoc2 = new XmlDocument();
             myDoc2.XmlResolver = null;
 

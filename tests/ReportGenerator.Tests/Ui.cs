@@ -1,0 +1,128 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using ReportGenerator;
+using Xunit;
+
+namespace ReportGenerator.Tests
+{
+    /// <summary>Starts the report generator the way its host does and drives its form.</summary>
+    internal static class Ui
+    {
+        public static readonly string RepoRoot = FindRoot();
+
+        private static string FindRoot()
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(dir, "ReportGenerator.slnx"))) dir = Path.GetDirectoryName(dir);
+            return dir;
+        }
+
+        public static string ProgramFolder
+        {
+            get { return Path.GetDirectoryName(typeof(CDoc).Assembly.Location); }
+        }
+
+        public static string SettingsFile
+        {
+            get { return Path.Combine(ProgramFolder, "ReportSettings.xml"); }
+        }
+
+        /// <summary>The run folder of an example, absolute with backslashes, as the host passes it.</summary>
+        public static string RunFolder(string example)
+        {
+            return Path.Combine(RepoRoot, "examples", example, "results").Replace('/', '\\');
+        }
+
+        public static CDoc Document(string example)
+        {
+            CDoc doc = new CDoc(new[] { RunFolder(example), example, "handle" + example });
+            Assert.True(doc.ReadModelGeneralData());
+            return doc;
+        }
+
+        /// <summary>Shows the main form on a fresh copy of the shipped settings.</summary>
+        public static ReportGenerator Open(string example, bool freshSettings = true)
+        {
+            if (freshSettings) File.Copy(Path.Combine(RepoRoot, "src", "ReportSettings.xml"), SettingsFile, true);
+            ReportGenerator form = new ReportGenerator(Document(example));
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+
+        public static T Get<T>(object owner, string field)
+        {
+            return (T)owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
+        }
+
+        public static void Click(Form form, string button)
+        {
+            Get<Button>(form, button).PerformClick();
+        }
+
+        /// <summary>Ticks or unticks a node through a mouse click on its box.</summary>
+        public static void ClickBox(TreeView tree, TreeNode node)
+        {
+            if (node.Parent != null) node.Parent.Expand();
+            Application.DoEvents();
+            var click = new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, node.Bounds.Left - 8, node.Bounds.Top + 4);
+            typeof(TreeView).GetMethod("OnNodeMouseClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree, new object[] { click });
+        }
+
+        /// <summary>
+        /// Runs the action while every modal window it opens is answered: message boxes are closed
+        /// and their text returned, any other dialog goes to answer.
+        /// </summary>
+        public static List<string> Answering(Action action, Action<Form> answer = null)
+        {
+            List<string> messages = new List<string>();
+            Timer timer = new Timer();
+            timer.Interval = 50;
+            timer.Tick += delegate
+            {
+                foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                {
+                    if (dialog.GetType().Name == "MessageBoxForm")
+                    {
+                        FieldInfo text = dialog.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+                        messages.Add((string)text.GetValue(dialog));
+                        dialog.Close();
+                    }
+                    else if (answer != null)
+                    {
+                        answer(dialog);
+                    }
+                }
+            };
+            timer.Start();
+            try { action(); }
+            finally { timer.Stop(); timer.Dispose(); }
+            return messages;
+        }
+
+        /// <summary>Fills the dialog's text boxes in order and presses OK.</summary>
+        public static Action<Form> Fill(params string[] values)
+        {
+            return dialog =>
+            {
+                TextBox[] boxes = dialog.Controls.OfType<TextBox>().ToArray();
+                for (int i = 0; i < values.Length; i++) boxes[i].Text = values[i];
+                dialog.DialogResult = DialogResult.OK;
+            };
+        }
+
+        public static TreeNode Node(TreeView tree, string name)
+        {
+            return tree.Nodes.Find(name, true).Single();
+        }
+
+        public static string[] Names(TreeNodeCollection nodes)
+        {
+            return nodes.Cast<TreeNode>().SelectMany(n => new[] { n.Name }.Concat(Names(n.Nodes))).ToArray();
+        }
+    }
+}

@@ -330,8 +330,9 @@ namespace ReportGenerator
 		private void frmMain_Load(object sender, System.EventArgs e)
 		{
 			// Cancelling the first connection dialog ends the application.
+			// The close is posted: closing inside Load leaves Mono showing a disposed form.
 			if (!GetConnectionProperties())
-				this.Close();
+				this.BeginInvoke(new MethodInvoker(this.Close));
 		}
 
 		private bool GetConnectionProperties()

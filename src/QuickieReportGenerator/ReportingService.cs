@@ -9,7 +9,7 @@ namespace ReportGenerator.SQLRS
 
     /// <summary>
     /// Client of the Report Server web service: the two calls the RDL generator makes. Its address
-    /// is the appSettings value ReportingServiceUrl of the program's config.
+    /// is the appSettings value ReportingServiceUrl of the program's own config file.
     /// </summary>
     [WebServiceBinding(Name = "ReportingServiceSoap", Namespace = ReportingService.Namespace)]
     public class ReportingService : SoapHttpClientProtocol
@@ -20,7 +20,8 @@ namespace ReportGenerator.SQLRS
 
         public ReportingService()
         {
-            this.Url = ConfigurationManager.AppSettings["ReportingServiceUrl"];
+            Configuration config = ConfigurationManager.OpenExeConfiguration(typeof(ReportingService).Assembly.Location);
+            this.Url = config.AppSettings.Settings["ReportingServiceUrl"].Value;
         }
 
         [SoapHeader("SessionHeaderValue", Direction = SoapHeaderDirection.InOut)]

@@ -351,7 +351,8 @@ namespace ReportGenerator
                         Directory.SetCurrentDirectory(myntabfile);
                         ProcessBlocks(true);
 
-                        myProcess = System.Diagnostics.Process.Start("\"" + GetDocument().ProgramFolder + @"Report\adptrgexe" + "\"", "\"" + myrptfile + "\"");
+                        // The program path is not quoted: Mono does not find a quoted one.
+                        myProcess = System.Diagnostics.Process.Start(GetDocument().ProgramFolder + @"Report\adptrgexe", "\"" + myrptfile + "\"");
                         // Blocks the form until the external program ends, so the .rtf file exists
                         // before ReportView opens it.
                         myProcess.WaitForExit();

@@ -37,26 +37,77 @@ namespace ReportGenerator.Tests
             return Path.Combine(RepoRoot, "examples", example, "results").Replace('/', '\\');
         }
 
-        public static CDoc Document(string example)
+        public static CDoc Document(string example, string runFolder = null)
         {
-            CDoc doc = new CDoc(new[] { RunFolder(example), example, "handle" + example });
+            CDoc doc = new CDoc(new[] { runFolder ?? RunFolder(example), example, "handle" + example });
             Assert.True(doc.ReadModelGeneralData());
             return doc;
         }
 
         /// <summary>Shows the main form on a fresh copy of the shipped settings.</summary>
-        public static ReportGenerator Open(string example, bool freshSettings = true)
+        public static ReportGenerator Open(string example, bool freshSettings = true, string runFolder = null)
         {
             if (freshSettings) File.Copy(Path.Combine(RepoRoot, "src", "ReportSettings.xml"), SettingsFile, true);
-            ReportGenerator form = new ReportGenerator(Document(example));
+            ReportGenerator form = new ReportGenerator(Document(example, runFolder));
             form.Show();
             Application.DoEvents();
             return form;
         }
 
+        /// <summary>
+        /// A copy of the example's project folder to write into, and the shared memory its host
+        /// leaves (see stubs/host); returns the run folder, absolute with backslashes.
+        /// </summary>
+        public static string CopyExample(string example)
+        {
+            string project = Path.Combine(Path.GetTempPath(), "rg-" + Guid.NewGuid().ToString("N").Substring(0, 8), example);
+            foreach (string file in Directory.GetFiles(Path.Combine(RepoRoot, "examples", example), "*", SearchOption.AllDirectories))
+            {
+                string target = project + file.Substring(Path.Combine(RepoRoot, "examples", example).Length);
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
+                File.Copy(file, target);
+            }
+            string memory = Path.Combine(project, "results", "shared-memory.txt");
+            string data = File.Exists(memory) ? string.Join("", File.ReadAllLines(memory).Where(l => l.Trim() != "" && !l.StartsWith("#")).Select(l => l + "%")) : "";
+            byte[] bytes = System.Text.Encoding.ASCII.GetBytes(data);
+            File.WriteAllBytes("/dev/shm/ADAPThandle" + example, BitConverter.GetBytes(bytes.Length).Concat(bytes).ToArray());
+            return Path.Combine(project, "results").Replace('/', '\\');
+        }
+
+        /// <summary>Answers a save dialog with the given file.</summary>
+        public static Action<Form> SaveAs(FileDialog dialog, string file)
+        {
+            return form =>
+            {
+                Get<ComboBox>(dialog, "fileNameComboBox").Text = file;
+                Get<Button>(dialog, "openSaveButton").PerformClick();
+            };
+        }
+
+        /// <summary>Ends the viewer processes started on the file and tells how many there were.</summary>
+        public static int CloseViewers(string file)
+        {
+            int count = 0;
+            foreach (string dir in Directory.GetDirectories("/proc"))
+            {
+                string cmdline;
+                try { cmdline = File.ReadAllText(Path.Combine(dir, "cmdline")); } catch (Exception) { continue; }
+                if (cmdline.Contains("Viewer.exe") && cmdline.Contains(file))
+                {
+                    System.Diagnostics.Process.GetProcessById(int.Parse(Path.GetFileName(dir))).Kill();
+                    count++;
+                }
+            }
+            return count;
+        }
+
         public static T Get<T>(object owner, string field)
         {
-            return (T)owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
+            for (Type type = owner.GetType(); ; type = type.BaseType)
+            {
+                FieldInfo info = type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (info != null) return (T)info.GetValue(owner);
+            }
         }
 
         public static void Click(Form form, string button)

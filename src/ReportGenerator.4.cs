@@ -16,7 +16,7 @@ namespace ReportGenerator
             strList.Clear();
 
             String strFromFile = "";
-            strFromFile = GetDocument().ArgumentList[0] + "\\PTFRC3.DAT";
+            strFromFile = GetDocument().ArgumentList[0] + "\\ptfrc3.dat";
             if (!System.IO.File.Exists(strFromFile))
             {
                 // Returns before anything is written, so the section is left out entirely.

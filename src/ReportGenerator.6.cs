@@ -81,7 +81,8 @@ namespace ReportGenerator
             // The path has no separator between ArgumentList[1] and the graphic name. For example,
             // folder D and prefix S give D\SGeomPlan.bmp. ArgumentList must hold at least two
             // entries.
-            fullPath = GetDocument().ArgumentList[0] + "\\" + GetDocument().ArgumentList[1] + graphic;
+            // GDI+ opens the bitmap by this path, so it takes the platform's separators.
+            fullPath = (GetDocument().ArgumentList[0] + "\\" + GetDocument().ArgumentList[1] + graphic).Replace('\\', Path.DirectorySeparatorChar);
             a.Clear();
             if (File.Exists(fullPath + ".bmp"))
             {
@@ -115,7 +116,7 @@ namespace ReportGenerator
 
             graphic = "GeomElev";
             fullPath = "";
-            fullPath = GetDocument().ArgumentList[0] + "\\" + GetDocument().ArgumentList[1] + graphic;
+            fullPath = (GetDocument().ArgumentList[0] + "\\" + GetDocument().ArgumentList[1] + graphic).Replace('\\', Path.DirectorySeparatorChar);
             a.Clear();
             if (File.Exists(fullPath + ".bmp"))
             {
@@ -166,7 +167,7 @@ namespace ReportGenerator
             string fullPath = "";
             // The path is built the same way as the geometry images, for example
             // D\SLoadElevSW.bmp.
-            fullPath = GetDocument().ArgumentList[0] + "\\" + GetDocument().ArgumentList[1] + graphic;
+            fullPath = (GetDocument().ArgumentList[0] + "\\" + GetDocument().ArgumentList[1] + graphic).Replace('\\', Path.DirectorySeparatorChar);
             if (File.Exists(fullPath + ".bmp"))
             {
                 GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 12, 1, 0, 0, 0);
@@ -190,7 +191,7 @@ namespace ReportGenerator
 
             graphic = "LoadElevSDL";
             fullPath = "";
-            fullPath = GetDocument().ArgumentList[0] + "\\" + GetDocument().ArgumentList[1] + graphic;
+            fullPath = (GetDocument().ArgumentList[0] + "\\" + GetDocument().ArgumentList[1] + graphic).Replace('\\', Path.DirectorySeparatorChar);
 
             if (File.Exists(fullPath + ".bmp"))
             {
@@ -215,7 +216,7 @@ namespace ReportGenerator
 
             graphic = "LoadElevLive";
             fullPath = "";
-            fullPath = GetDocument().ArgumentList[0] + "\\" + GetDocument().ArgumentList[1] + graphic;
+            fullPath = (GetDocument().ArgumentList[0] + "\\" + GetDocument().ArgumentList[1] + graphic).Replace('\\', Path.DirectorySeparatorChar);
 
             if (File.Exists(fullPath + ".bmp"))
             {
@@ -240,7 +241,7 @@ namespace ReportGenerator
 
             graphic = "LoadElevX";
             fullPath = "";
-            fullPath = GetDocument().ArgumentList[0] + "\\" + GetDocument().ArgumentList[1] + graphic;
+            fullPath = (GetDocument().ArgumentList[0] + "\\" + GetDocument().ArgumentList[1] + graphic).Replace('\\', Path.DirectorySeparatorChar);
 
             if (File.Exists(fullPath + ".bmp"))
             {
@@ -265,7 +266,7 @@ namespace ReportGenerator
 
             graphic = "LoadElevLat";
             fullPath = "";
-            fullPath = GetDocument().ArgumentList[0] + "\\" + GetDocument().ArgumentList[1] + graphic;
+            fullPath = (GetDocument().ArgumentList[0] + "\\" + GetDocument().ArgumentList[1] + graphic).Replace('\\', Path.DirectorySeparatorChar);
 
             if (File.Exists(fullPath + ".bmp"))
             {

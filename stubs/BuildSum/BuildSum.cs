@@ -13,6 +13,9 @@ namespace BuildSumStandIn
         public static int Main(string[] args)
         {
             string folder = args.Length > 0 ? args[0].Replace('\\', '/') : ".";
+            // Mono splits the argument string shell-style, which eats the backslashes of the folder;
+            // the report generator starts the tool in that folder, so it is the current one then.
+            if (!Directory.Exists(folder)) folder = ".";
             string[] graphFiles = Directory.GetFiles(folder, "*.grf");
             if (graphFiles.Length == 0)
             {

@@ -55,7 +55,9 @@ namespace libxl
         {
             try
             {
-                using (Image image = Image.FromFile(filename))
+                // Read through a managed stream, which takes the program's backslash paths under Mono.
+                using (FileStream file = File.OpenRead(filename))
+                using (Image image = Image.FromStream(file))
                 using (MemoryStream png = new MemoryStream())
                 {
                     image.Save(png, ImageFormat.Png);

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using NPOI.HSSF.UserModel;
 using SIL.FieldWorks.Common.Controls;
 using Xunit;
 
@@ -23,22 +24,85 @@ namespace ReportGenerator.Tests
             foreach (string section in sections)
                 if (source.GetChecked(Ui.Node(source, section)) != TriStateTreeView.CheckState.Checked) Ui.ClickBox(source, Ui.Node(source, section));
             var generate = typeof(ReportGenerator).GetMethod("GenerateReport_Click_1", BindingFlags.Instance | BindingFlags.NonPublic);
-            return Ui.Answering(() => generate.Invoke(form, new object[] { null, EventArgs.Empty }), Ui.SaveAs(Ui.Get<SaveFileDialog>(form, "mySaveDialog"), file));
+            return Ui.Answering(() => generate.Invoke(form, new object[] { null, EventArgs.Empty }), Ui.ChooseFile(file));
+        }
+
+        private static ReportGenerator OpenCopy(out string file)
+        {
+            string run = Ui.CopyExample("twospan");
+            file = Path.Combine(Path.GetDirectoryName(run.Replace('\\', '/')), "report.rtf");
+            var form = Ui.Open("twospan", runFolder: run);
+            CDoc doc = Ui.Get<CDoc>(form, "myDoc");
+            doc.CompanyInfo1 = "Acme Engineers";
+            doc.CompanyInfo2 = "12 Main Street";
+            return form;
         }
 
         [Fact]
         public void GenerateWritesRendersAndShowsTheReport()
         {
-            string run = Ui.CopyExample("twospan");
-            string file = Path.Combine(Path.GetDirectoryName(run.Replace('\\', '/')), "report.rtf");
-            using (var form = Ui.Open("twospan", runFolder: run))
+            string file;
+            using (var form = OpenCopy(out file))
             {
-                var messages = Generate(form, file, "Tabular Reports - Compact");
+                var messages = Generate(form, file, "Concise Report", "Tabular Reports - Compact");
                 Assert.Equal(new string[0], messages);
+
                 string rpt = File.ReadAllText(Path.ChangeExtension(file, ".rpt"));
-                Assert.Contains("1 - USER SPECIFIED GENERAL ANALYSIS AND DESIGN PARAMETERS", rpt);
-                Assert.True(File.Exists(file));
+                Assert.Contains("Two Span Post-Tensioned Slab", rpt);
+                Assert.Contains("TABLE OF CONTENT:", rpt);
+                Assert.Contains("1.  1.2 SW  +  1.6 LL  +  1.2 SDL  +  1 HYP", rpt);
+                Assert.Contains("Total volume of concrete = 1872.00ft3", rpt);
+                Assert.Contains("Total weight of tendon = 1250.00 lbs", rpt);
+                Assert.Contains("1 SW 0.00 62.40 -118.60 12.90 -20.30", rpt);
+                Assert.Contains("8.1 Factored Design Moments (Not Redistributed)", rpt);
+                Assert.Contains("Envelope_moment_twospan.wmf", rpt);
+                Assert.Contains("Acme Engineers", rpt.Substring(rpt.IndexOf("~FOOTERSCRIPT_BEGIN")));
+
+                string rtf = File.ReadAllText(file);
+                Assert.Contains(@"{\footer", rtf);
+                Assert.Contains("Acme Engineers", rtf.Substring(rtf.IndexOf(@"{\footer")));
+                Assert.Contains(@"\pngblip", rtf);
+                Assert.Contains(@"\wmetafile8", rtf);
+                Assert.Contains(@"62.40\cell", rtf);
                 Assert.Equal(1, Ui.CloseViewers(file));
+            }
+        }
+
+        [Fact]
+        public void ViewReportOpensTheChosenReportInTheViewer()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "rg-view-" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".rtf");
+            File.WriteAllText(file, @"{\rtf1\ansi A report\par}");
+            using (var form = Ui.Open("twospan"))
+            {
+                var view = typeof(ReportGenerator).GetMethod("ViewReport_Click_1", BindingFlags.Instance | BindingFlags.NonPublic);
+                Ui.Answering(() => view.Invoke(form, new object[] { null, EventArgs.Empty }), Ui.ChooseFile(file));
+                Assert.Equal(1, Ui.CloseViewers(file));
+            }
+        }
+
+        [Fact]
+        public void CreateExcelWritesASheetPerSection()
+        {
+            string file;
+            using (var form = OpenCopy(out file))
+            {
+                Ui.Get<CheckBox>(form, "chkCreateExcel").Checked = true;
+                var messages = Generate(form, file, "Tabular Reports - Compact");
+                Ui.CloseViewers(file);
+                // The saved workbook is then handed to the shell, which Mono cannot do.
+                Assert.Equal(new[] { "Spreadsheet book object could not be saved.\nCreation of spreadsheet report abandoned." }, messages);
+
+                HSSFWorkbook book;
+                using (var xls = File.OpenRead(Path.ChangeExtension(file, ".xls"))) book = new HSSFWorkbook(xls);
+                var names = Enumerable.Range(0, book.NumberOfSheets).Select(i => book.GetSheetName(i)).ToArray();
+                Assert.Equal(new[] { "Cover Page", "(1)", "(2)", "(3)", "(4)", "(5)", "(6)", "(7)", "(8)", "(10)" }, names.Take(10));
+                var cover = book.GetSheet("Cover Page");
+                Assert.Equal("Acme Engineers, 12 Main Street", cover.GetRow(11).GetCell(3).StringCellValue);
+                var moments = book.GetSheet("(5)");
+                var values = Enumerable.Range(0, moments.LastRowNum + 1).Select(moments.GetRow).Where(r => r != null)
+                    .SelectMany(r => r.Cells).Where(c => c.CellType == NPOI.SS.UserModel.CellType.Numeric).Select(c => c.NumericCellValue);
+                Assert.Contains(-118.60, values);
             }
         }
     }

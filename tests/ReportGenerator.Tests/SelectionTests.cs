@@ -10,7 +10,11 @@ namespace ReportGenerator.Tests
     {
         const string Compact = "Tabular Reports - Compact";
         const string Section1 = "1 - User Specified General Analysis and Design Parameters";
-        const string Section16 = "16 - Unbalanced Moment Reinforcement";
+        const string Section5 = "5 - Moments, Shears and Reactions";
+        const string Section51 = "5.1 - Span Moments and Shears (Excluding Live Load)";
+        const string Section52 = "5.2 - Reactions and Column Moments (Excluding Live Load)";
+        const string Section53 = "5.3 - Span Moments and Shears (Live Load)";
+        const string Section54 = "5.4 - Reactions and Column Moments (Live Load)";
 
         [Fact]
         public void TickingSectionsChangesTheSelectedTree()
@@ -19,16 +23,19 @@ namespace ReportGenerator.Tests
             {
                 var source = Ui.Get<TriStateTreeView>(form, "mySourceTree");
                 var target = Ui.Get<TreeView>(form, "myTargetTree");
-                Ui.ClickBox(source, Ui.Node(source, Compact));
-                Assert.Contains(Section1, Ui.Names(target.Nodes));
-                Assert.Contains(Section16, Ui.Names(target.Nodes));
-
-                Ui.ClickBox(source, Ui.Node(source, Section16));
+                var parent = Ui.Node(source, Section5);
+                Ui.ClickBox(source, parent);
+                Assert.Equal(new[] { Compact, Section5, Section51, Section52, Section53, Section54 }, Ui.Names(target.Nodes).Skip(2));
                 Assert.Equal(TriStateTreeView.CheckState.GrayChecked, source.GetChecked(Ui.Node(source, Compact)));
-                Assert.Contains(Section1, Ui.Names(target.Nodes));
-                Assert.DoesNotContain(Section16, Ui.Names(target.Nodes));
 
-                Ui.ClickBox(source, Ui.Node(source, Section1));
+                Ui.ClickBox(source, Ui.Node(source, Section52));
+                Assert.Equal(TriStateTreeView.CheckState.GrayChecked, source.GetChecked(parent));
+                Assert.Equal(new[] { Compact, Section5, Section51, Section53, Section54 }, Ui.Names(target.Nodes).Skip(2));
+
+                Ui.ClickBox(source, parent);
+                Assert.Equal(TriStateTreeView.CheckState.Checked, source.GetChecked(Ui.Node(source, Section52)));
+                Ui.ClickBox(source, parent);
+                Assert.Equal(TriStateTreeView.CheckState.Unchecked, source.GetChecked(Ui.Node(source, Section54)));
                 Assert.Equal(TriStateTreeView.CheckState.Unchecked, source.GetChecked(Ui.Node(source, Compact)));
                 Assert.DoesNotContain(Compact, Ui.Names(target.Nodes));
             }

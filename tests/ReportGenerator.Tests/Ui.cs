@@ -70,35 +70,50 @@ namespace ReportGenerator.Tests
             string memory = Path.Combine(project, "results", "shared-memory.txt");
             string data = File.Exists(memory) ? string.Join("", File.ReadAllLines(memory).Where(l => l.Trim() != "" && !l.StartsWith("#")).Select(l => l + "%")) : "";
             byte[] bytes = System.Text.Encoding.ASCII.GetBytes(data);
-            File.WriteAllBytes("/dev/shm/ADAPThandle" + example, BitConverter.GetBytes(bytes.Length).Concat(bytes).ToArray());
+            File.WriteAllBytes("/dev/shm/ADAPT" + example, BitConverter.GetBytes(bytes.Length).Concat(bytes).ToArray());
             return Path.Combine(project, "results").Replace('/', '\\');
         }
 
-        /// <summary>Answers a save dialog with the given file.</summary>
-        public static Action<Form> SaveAs(FileDialog dialog, string file)
+        /// <summary>Answers a file dialog (Mono's open or save window) with the given file.</summary>
+        public static Action<Form> ChooseFile(string file)
         {
             return form =>
             {
-                Get<ComboBox>(dialog, "fileNameComboBox").Text = file;
-                Get<Button>(dialog, "openSaveButton").PerformClick();
+                Control[] controls = All(form).ToArray();
+                controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+                controls.OfType<Button>().First(b => b.Text.Replace("&", "") == "Open" || b.Text.Replace("&", "") == "Save").PerformClick();
             };
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> All(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                yield return child;
+                foreach (Control grandchild in All(child)) yield return grandchild;
+            }
         }
 
         /// <summary>Ends the viewer processes started on the file and tells how many there were.</summary>
         public static int CloseViewers(string file)
         {
-            int count = 0;
-            foreach (string dir in Directory.GetDirectories("/proc"))
+            // The viewer starts through a shell script, so it may still be on its way.
+            for (int wait = 0; wait < 50; wait++, System.Threading.Thread.Sleep(100))
             {
-                string cmdline;
-                try { cmdline = File.ReadAllText(Path.Combine(dir, "cmdline")); } catch (Exception) { continue; }
-                if (cmdline.Contains("Viewer.exe") && cmdline.Contains(file))
+                int count = 0;
+                foreach (string dir in Directory.GetDirectories("/proc"))
                 {
-                    System.Diagnostics.Process.GetProcessById(int.Parse(Path.GetFileName(dir))).Kill();
-                    count++;
+                    string cmdline;
+                    try { cmdline = File.ReadAllText(Path.Combine(dir, "cmdline")); } catch (Exception) { continue; }
+                    if ((cmdline.Contains("Viewer.exe") || cmdline.Contains("winword.EXE")) && cmdline.Contains(file))
+                    {
+                        try { System.Diagnostics.Process.GetProcessById(int.Parse(Path.GetFileName(dir))).Kill(); } catch (Exception) { }
+                        count++;
+                    }
                 }
+                if (count > 0) return count;
             }
-            return count;
+            return 0;
         }
 
         public static T Get<T>(object owner, string field)

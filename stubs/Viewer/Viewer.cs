@@ -1,5 +1,6 @@
 // Stand-in for Word (winword.EXE), which the report generator starts on a report: a window that
-// shows the .rtf file read-only.
+// shows the .rtf file read-only. Mono's RichTextBox cannot lay out pictures, so each picture is shown
+// as "[picture]".
 using System;
 using System.IO;
 using System.Windows.Forms;
@@ -21,11 +22,32 @@ namespace ViewerStandIn
             window.ClientSize = new System.Drawing.Size(800, 600);
             RichTextBox text = new RichTextBox();
             text.Dock = DockStyle.Fill;
-            text.LoadFile(args[0], RichTextBoxStreamType.RichText);
+            text.Rtf = WithoutPictures(File.ReadAllText(args[0]));
             text.ReadOnly = true;
             window.Controls.Add(text);
             Application.Run(window);
             return 0;
+        }
+
+        private static string WithoutPictures(string rtf)
+        {
+            System.Text.StringBuilder shown = new System.Text.StringBuilder();
+            for (int i = 0; i < rtf.Length; i++)
+            {
+                if (string.CompareOrdinal(rtf, i, @"{\pict", 0, 6) != 0)
+                {
+                    shown.Append(rtf[i]);
+                    continue;
+                }
+                int depth = 0;
+                for (; i < rtf.Length; i++)
+                {
+                    if (rtf[i] == '{') depth++;
+                    else if (rtf[i] == '}' && --depth == 0) break;
+                }
+                shown.Append("[picture]");
+            }
+            return shown.ToString();
         }
     }
 }

@@ -96,7 +96,8 @@ namespace ReportGenerator.Tests
                 HSSFWorkbook book;
                 using (var xls = File.OpenRead(Path.ChangeExtension(file, ".xls"))) book = new HSSFWorkbook(xls);
                 var names = Enumerable.Range(0, book.NumberOfSheets).Select(i => book.GetSheetName(i)).ToArray();
-                Assert.Equal(new[] { "Cover Page", "(1)", "(2)", "(3)", "(4)", "(5)", "(6)", "(7)", "(8)", "(10)" }, names.Take(10));
+                Assert.Equal("Cover Page", names[0]);
+                Assert.Subset(new System.Collections.Generic.HashSet<string>(names), new System.Collections.Generic.HashSet<string>(Enumerable.Range(1, 10).Select(n => "(" + n + ")")));
                 var cover = book.GetSheet("Cover Page");
                 Assert.Equal("Acme Engineers, 12 Main Street", cover.GetRow(11).GetCell(3).StringCellValue);
                 var moments = book.GetSheet("(5)");

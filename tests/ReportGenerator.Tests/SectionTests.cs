@@ -9,6 +9,9 @@ namespace ReportGenerator.Tests
     /// <summary>The numbered sections, written by ProcessBlocks from the example's result files.</summary>
     public class SectionTests
     {
+        /// <summary>The script of the two-span example, written once for the tests that read it.</summary>
+        private static readonly Lazy<string> TwoSpan = new Lazy<string>(() => Process("twospan"));
+
         /// <summary>
         /// Opens a copy of the example (prepare may change its run folder first), lets the first pass
         /// find the sections, and writes the report script; returns its text.
@@ -39,7 +42,7 @@ namespace ReportGenerator.Tests
         [Fact]
         public void LateralMomentsAndRedistributedSteel()
         {
-            string rpt = Process("twospan");
+            string rpt = TwoSpan.Value;
             Assert.Contains("\n1 11.50 13.00\n", Section(rpt, "9.1 Input Lateral Moments", "9.2 "));
             Assert.Contains("\n1 11.50 13.00 14.50 16.00 17.50 19.00 20.50 22.00\n", Section(rpt, "9.3 Factored Lateral Moments (Redistributed)", "10 - "));
             Assert.Contains("\n2 TOP 0.00 6.00 0.30 2.40 9.60 0.31 0.44\n", Section(rpt, "11.1.1 Total Strip Required Rebar", "11.2 "));
@@ -49,7 +52,7 @@ namespace ReportGenerator.Tests
         [Fact]
         public void SlabChecksPunchingDeflectionFrictionUnbalancedAndCracks()
         {
-            string rpt = Process("twospan");
+            string rpt = TwoSpan.Value;
             Assert.Contains("\n3 31.50 33.00 34.50 36.00 37.50 39.00 \n", Section(rpt, "13.1 Critical Section Geometry", "13.2 "));
             Assert.Contains("\n1 11.50 13.00 14.50 16.00(17.50)", Section(rpt, "14.4 Maximum Span Deflections", "15 - "));
             Assert.Contains("Angular^coefficient^of^friction 0.07", Section(rpt, "15.1 Input Parameters", "15.2 "));
@@ -60,7 +63,7 @@ namespace ReportGenerator.Tests
         [Fact]
         public void DetailedTendonMomentAndStressTables()
         {
-            string rpt = Process("twospan");
+            string rpt = TwoSpan.Value;
             Assert.Contains("\n0.05 2.50 4.00 5.50 7.00\n", Section(rpt, "21 - TENDON HEIGHTS", "22 - "));
             Assert.Contains("\n4 43.00 ", Section(rpt, "22 - POST-TENSIONING BALANCED LOADING", "23 - "));
             Assert.Contains("Load Combination: STRENGTH_2", Section(rpt, "25 - FACTORED MOMENTS AND REACTIONS", "26 - "));
@@ -72,7 +75,7 @@ namespace ReportGenerator.Tests
         [Fact]
         public void DetailedPunchingFrictionCapacityAndDeflectionTables()
         {
-            string rpt = Process("twospan");
+            string rpt = TwoSpan.Value;
             Assert.Contains("Column - 3", Section(rpt, "30 - PUNCHING SHEAR REINFORCEMENT", "31 - "));
             Assert.Contains("\n0.05 1.20 188.00 12.10 175.90 1.40 188.00 12.10 175.90\n", Section(rpt, "31 - DETAILED FRICTION", "32 - "));
             Assert.Contains("UNBALANCED MOMENT AT SUPPORT 3", Section(rpt, "32.1 Unbalanced Moment Reinforcement", "32.2 "));
@@ -101,7 +104,7 @@ namespace ReportGenerator.Tests
         public void UnitLabelsFollowTheUnitSystem()
         {
             Func<string, string> units = rpt => Section(rpt, "9.1 Input Lateral Moments", "9.2 ");
-            Assert.Contains("^ k-ft k-ft", units(Process("twospan")));
+            Assert.Contains("^ k-ft k-ft", units(TwoSpan.Value));
             string si = Process("twospan", run =>
             {
                 string geometry = Path.Combine(run, "geometry.dat");

@@ -535,7 +535,7 @@ namespace ReportGenerator
         /// <summary>
         /// Rewrites the file without the first entry whose index matches, and every later entry's
         /// index is shifted down by one. For UserSettingNo 0, matching entries are dropped without
-        /// shifting. Company elements are not rewritten here.
+        /// shifting. The company elements are written first, as in XMLAppendToCache.
         /// </summary>
         private void XMLReWriteWithout(int UserSettingNo, string settingName)
         {
@@ -557,6 +557,9 @@ namespace ReportGenerator
             XmlTextWriter xmlW = new XmlTextWriter(FilePath, null);
             xmlW.Formatting = Formatting.Indented;          
             xmlW.WriteStartElement("ROOT");
+            xmlW.WriteElementString("COMPANYINFOA", this.myDoc.CompanyInfo1);
+            xmlW.WriteElementString("COMPANYINFOB", this.myDoc.CompanyInfo2);
+            xmlW.WriteElementString("COMPANYLOGO", this.myDoc.CompanyLogo);
 
             foreach (XmlNode node in nodes)
             {

@@ -16,17 +16,20 @@ namespace SIL.FieldWorks.Common.Controls
         }
 
         private const int BoxSize = 16;
+        private const string Unticked = "unticked";
 
         public TriStateTreeView()
         {
             ImageList = new ImageList();
             ImageList.ImageSize = new Size(BoxSize, BoxSize);
             ImageList.Images.Add(DrawBox(System.Windows.Forms.CheckState.Checked));
-            ImageList.Images.Add(DrawBox(System.Windows.Forms.CheckState.Unchecked));
+            ImageList.Images.Add(Unticked, DrawBox(System.Windows.Forms.CheckState.Unchecked));
             ImageList.Images.Add(DrawBox(System.Windows.Forms.CheckState.Indeterminate));
-            // A node at -1 shows the tree's own image: the empty box.
+            // A node at -1 shows the tree's own image: the empty box. Mono's SelectedImageIndex
+            // setter keeps no value, so a selected node finds the box by its key.
             ImageIndex = 1;
             SelectedImageIndex = 1;
+            SelectedImageKey = Unticked;
         }
 
         private static Bitmap DrawBox(System.Windows.Forms.CheckState state)

@@ -1,6 +1,6 @@
 // Stand-in for Word (winword.EXE), which the report generator starts on a report: a window that
 // shows the .rtf file read-only. Mono's RichTextBox cannot lay out pictures, so each picture is shown
-// as "[picture]".
+// as "[picture]", and it ignores \cell, so each table cell ends in a tab.
 using System;
 using System.IO;
 using System.Windows.Forms;
@@ -22,7 +22,7 @@ namespace ViewerStandIn
             window.ClientSize = new System.Drawing.Size(800, 600);
             RichTextBox text = new RichTextBox();
             text.Dock = DockStyle.Fill;
-            text.Rtf = WithoutPictures(File.ReadAllText(args[0]));
+            text.Rtf = System.Text.RegularExpressions.Regex.Replace(WithoutPictures(File.ReadAllText(args[0])), @"\\cell(?![a-z])", @"\tab");
             text.ReadOnly = true;
             window.Controls.Add(text);
             Application.Run(window);

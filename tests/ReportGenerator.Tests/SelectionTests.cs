@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -15,6 +16,7 @@ namespace ReportGenerator.Tests
         const string Section52 = "5.2 - Reactions and Column Moments (Excluding Live Load)";
         const string Section53 = "5.3 - Span Moments and Shears (Live Load)";
         const string Section54 = "5.4 - Reactions and Column Moments (Live Load)";
+        const string Section7 = "7 - Selected Post-Tensioning Forces and Tendon Profiles";
 
         [Fact]
         public void TickingSectionsChangesTheSelectedTree()
@@ -38,6 +40,31 @@ namespace ReportGenerator.Tests
                 Assert.Equal(TriStateTreeView.CheckState.Unchecked, source.GetChecked(Ui.Node(source, Section54)));
                 Assert.Equal(TriStateTreeView.CheckState.Unchecked, source.GetChecked(Ui.Node(source, Compact)));
                 Assert.DoesNotContain(Compact, Ui.Names(target.Nodes));
+            }
+        }
+
+        [Fact]
+        public void ChoosingDefaultLeavesTheSelectedNodeItsEmptyBox()
+        {
+            using (var form = Ui.Open("twospan"))
+            {
+                var source = Ui.Get<TriStateTreeView>(form, "mySourceTree");
+                Ui.ClickBox(source, Ui.Node(source, Section5));
+                Ui.ClickBox(source, Ui.Node(source, Section7));
+                Ui.Answering(() => Ui.Click(form, "ButtonSaveSet"), Ui.Fill("Probe"));
+                Ui.Get<ComboBox>(form, "comboBoxSelectionSet").SelectedIndex = 0;
+                Application.DoEvents();
+
+                TreeNode selected = source.SelectedNode;
+                Assert.Equal(Compact, selected.Name);
+                Assert.Equal(TriStateTreeView.CheckState.Unchecked, source.GetChecked(selected));
+                using (var shot = new Bitmap(source.Width, source.Height))
+                {
+                    source.DrawToBitmap(shot, new Rectangle(Point.Empty, source.Size));
+                    // The box's side: a solid dark column just left of the node's text.
+                    Assert.Contains(Enumerable.Range(selected.Bounds.Left - 20, 20), x =>
+                        Enumerable.Range(selected.Bounds.Top, selected.Bounds.Height).Count(y => shot.GetPixel(x, y).GetBrightness() < 0.3f) >= 11);
+                }
             }
         }
 
@@ -107,6 +134,9 @@ namespace ReportGenerator.Tests
                 Assert.Empty(Ui.Answering(() => Ui.Click(form, "button_RemoveSelections")));
                 Assert.Equal(new object[] { "Default" }, combo.Items.Cast<object>().ToArray());
                 Assert.DoesNotContain("Spare", File.ReadAllText(Ui.SettingsFile));
+
+                Ui.Answering(() => Ui.Click(form, "CompanyInfo"), Ui.Fill("Acme Structural Ltd", "4 Harbour Road", ""));
+                Assert.Contains("<COMPANYINFOA>Acme Structural Ltd</COMPANYINFOA>", File.ReadAllText(Ui.SettingsFile));
             }
         }
 

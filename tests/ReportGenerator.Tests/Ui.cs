@@ -94,26 +94,33 @@ namespace ReportGenerator.Tests
             }
         }
 
-        /// <summary>Ends the viewer processes started on the file and tells how many there were.</summary>
+        /// <summary>
+        /// Ends the viewer windows open on the file and tells how many there were: Viewer.exe
+        /// processes still running two seconds after the first shows, as one that cannot open the
+        /// report has ended by then.
+        /// </summary>
         public static int CloseViewers(string file)
         {
             // The viewer starts through a shell script, so it may still be on its way.
-            for (int wait = 0; wait < 50; wait++, System.Threading.Thread.Sleep(100))
+            for (int wait = 0; wait < 50 && Viewers(file, false) == 0; wait++) System.Threading.Thread.Sleep(100);
+            System.Threading.Thread.Sleep(2000);
+            return Viewers(file, true);
+        }
+
+        private static int Viewers(string file, bool end)
+        {
+            int count = 0;
+            foreach (string dir in Directory.GetDirectories("/proc"))
             {
-                int count = 0;
-                foreach (string dir in Directory.GetDirectories("/proc"))
+                string cmdline;
+                try { cmdline = File.ReadAllText(Path.Combine(dir, "cmdline")); } catch (Exception) { continue; }
+                if (cmdline.Contains("Viewer.exe") && cmdline.Contains(file))
                 {
-                    string cmdline;
-                    try { cmdline = File.ReadAllText(Path.Combine(dir, "cmdline")); } catch (Exception) { continue; }
-                    if ((cmdline.Contains("Viewer.exe") || cmdline.Contains("winword.EXE")) && cmdline.Contains(file))
-                    {
-                        try { System.Diagnostics.Process.GetProcessById(int.Parse(Path.GetFileName(dir))).Kill(); } catch (Exception) { }
-                        count++;
-                    }
+                    if (end) try { System.Diagnostics.Process.GetProcessById(int.Parse(Path.GetFileName(dir))).Kill(); } catch (Exception) { }
+                    count++;
                 }
-                if (count > 0) return count;
             }
-            return 0;
+            return count;
         }
 
         public static T Get<T>(object owner, string field)
@@ -130,11 +137,12 @@ namespace ReportGenerator.Tests
             Get<Button>(form, button).PerformClick();
         }
 
-        /// <summary>Ticks or unticks a node through a mouse click on its box.</summary>
+        /// <summary>Ticks or unticks a node through a mouse click on its box, which also selects it.</summary>
         public static void ClickBox(TreeView tree, TreeNode node)
         {
             if (node.Parent != null) node.Parent.Expand();
             Application.DoEvents();
+            tree.SelectedNode = node;
             var click = new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, node.Bounds.Left - 8, node.Bounds.Top + 4);
             typeof(TreeView).GetMethod("OnNodeMouseClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree, new object[] { click });
         }

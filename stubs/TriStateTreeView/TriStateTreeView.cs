@@ -25,10 +25,9 @@ namespace SIL.FieldWorks.Common.Controls
             ImageList.Images.Add(DrawBox(System.Windows.Forms.CheckState.Checked));
             ImageList.Images.Add(Unticked, DrawBox(System.Windows.Forms.CheckState.Unchecked));
             ImageList.Images.Add(DrawBox(System.Windows.Forms.CheckState.Indeterminate));
-            // A node at -1 shows the tree's own image: the empty box. Mono's SelectedImageIndex
-            // setter keeps no value, so a selected node finds the box by its key.
+            // A node at -1 shows the tree's own image: the empty box. A selected node finds it by
+            // its key, as Mono's SelectedImageIndex setter keeps no value.
             ImageIndex = 1;
-            SelectedImageIndex = 1;
             SelectedImageKey = Unticked;
         }
 

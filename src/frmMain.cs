@@ -263,6 +263,9 @@ namespace ReportGenerator
 		private void ShowTables()
 		{
 			tvwTables.Nodes.Clear();
+			// Clearing the list leaves no table selected and no RDL generated for one.
+			mnuMainGenerateRDL.Enabled = false;
+			mnuMainPublishAndPreview.Enabled = false;
 			string		sTableName = "";
 			int			iImageIndex = 0;
 			
@@ -325,6 +328,7 @@ namespace ReportGenerator
 			m_fields = new ArrayList();
 			for (int i = 0; i <= r.FieldCount-1; i++)
 				m_fields.Add(r.GetName(i));
+			r.Close();
 		}
 
 		private void frmMain_Load(object sender, System.EventArgs e)
@@ -391,6 +395,7 @@ namespace ReportGenerator
 			// first.
 			OpenConnection();
 			GenerateFieldsList();
+			m_connection.Close();
 			GenerateRdl();
 			txtRDL.Text = m_sRDL;
 		}
@@ -432,7 +437,7 @@ namespace ReportGenerator
 			foreach (string r in m_fields)
 			{
 				xmlRDL.WriteStartElement("Field");
-				xmlRDL.WriteAttributeString("Name", null, r);
+				xmlRDL.WriteAttributeString("Name", null, RdlName(r));
 				xmlRDL.WriteElementString("DataField", null, r);
 				xmlRDL.WriteEndElement();
 			}
@@ -452,8 +457,8 @@ namespace ReportGenerator
 			xmlRDL.WriteElementString("Left", ".5in");
 			xmlRDL.WriteElementString("Height", ".5in");
 			// The table width is the column count times 1.5in, to match the per-column width
-			// below. For example, 4 fields give "6in".
-			xmlRDL.WriteElementString("Width", (m_fields.Count * 1.5) + "in");
+			// below. For example, 4 fields give "6in", and 3 give "4.5in" in any culture.
+			xmlRDL.WriteElementString("Width", (m_fields.Count * 1.5).ToString(System.Globalization.CultureInfo.InvariantCulture) + "in");
 
 			/// Generate the table columns
 			xmlRDL.WriteStartElement("TableColumns");
@@ -480,7 +485,7 @@ namespace ReportGenerator
 				xmlRDL.WriteStartElement("Textbox");
 				// The "Header" prefix keeps the header textbox names apart from the detail
 				// textboxes, which are named after the field itself.
-				xmlRDL.WriteAttributeString("Name", null, "Header"+r);
+				xmlRDL.WriteAttributeString("Name", null, "Header"+RdlName(r));
 				xmlRDL.WriteStartElement("Style");
 				xmlRDL.WriteElementString("TextDecoration", "Underline");
 				xmlRDL.WriteEndElement();
@@ -508,7 +513,7 @@ namespace ReportGenerator
 				xmlRDL.WriteStartElement("TableCell");
 				xmlRDL.WriteStartElement("ReportItems");
 				xmlRDL.WriteStartElement("Textbox");
-				xmlRDL.WriteAttributeString("Name", null, r);
+				xmlRDL.WriteAttributeString("Name", null, RdlName(r));
 				xmlRDL.WriteStartElement("Style");
 				xmlRDL.WriteEndElement();
 				xmlRDL.WriteElementString("Top", "0in");
@@ -517,7 +522,7 @@ namespace ReportGenerator
 				xmlRDL.WriteElementString("Width", "1.5in");
 				// The detail expression refers to the field by the same name written in the Fields
 				// section above.
-				xmlRDL.WriteElementString("Value", "=Fields!" + r + ".Value");
+				xmlRDL.WriteElementString("Value", "=Fields!" + RdlName(r) + ".Value");
 				xmlRDL.WriteElementString("HideDuplicates", "DataSet1");
 				xmlRDL.WriteEndElement();
 				xmlRDL.WriteEndElement();
@@ -540,6 +545,13 @@ namespace ReportGenerator
 			StrWrtr.Close();
 			// Publishing stays disabled until some RDL has been generated.
 			this.mnuMainPublishAndPreview.Enabled = true;
+		}
+
+		// Report item and field names are identifiers: a column such as "Unit-Price" or
+		// "Order Date" is named Unit_Price or Order_Date, while DataField keeps the column name.
+		private static string RdlName(string column)
+		{
+			return System.Text.RegularExpressions.Regex.Replace(column, @"\W", "_");
 		}
 
 		private void mnuMainPublishAndPreview_Click(object sender, System.EventArgs e)
@@ -622,6 +634,8 @@ namespace ReportGenerator
 				result = rs.Render(reportPath, format, historyID, deviceInfo, parameters, credentials, showHideToggle, out encoding, out mimeType, out reportHistoryParameters, out warnings, out streamIDs);
 				// The rendered bytes are wrapped in a stream for the picture box. AutoSize lets
 				// the tab's scrolling cover large pages.
+				if (picPreview.Image != null)
+					picPreview.Image.Dispose();
 				picPreview.Image = Image.FromStream(new MemoryStream(result));
     			tabMainPublish.AutoScroll = true;
 				tabMainPublish.Invalidate();

@@ -50,10 +50,10 @@ namespace ReportGenerator.Tests
             {
                 Assert.Empty(Publish(shippers));
                 Assert.Empty(Publish(orders));
-                var shippersPage = Ui.Get<PictureBox>(shippers, "picPreview").Image;
-                var ordersPage = Ui.Get<PictureBox>(orders, "picPreview").Image;
+                int shippersWidth = Ui.Get<PictureBox>(shippers, "picPreview").Image.Width;
+                int ordersWidth = Ui.Get<PictureBox>(orders, "picPreview").Image.Width;
                 Assert.Equal(1, Ui.Get<TabControl>(shippers, "tabMain").SelectedIndex);
-                Assert.True(ordersPage.Width > shippersPage.Width);
+                Assert.True(ordersWidth > shippersWidth);
 
                 // The edited text is what gets published: one header cell less, and a detail cell
                 // that names an undeclared field, which the server warns of.
@@ -65,7 +65,7 @@ namespace ReportGenerator.Tests
                 text.Text = rdl.ToString();
                 var warnings = Publish(shippers);
                 Assert.Contains("'Fax'", Assert.Single(warnings));
-                Assert.True(Ui.Get<PictureBox>(shippers, "picPreview").Image.Width < shippersPage.Width);
+                Assert.True(Ui.Get<PictureBox>(shippers, "picPreview").Image.Width < shippersWidth);
             }
         }
 

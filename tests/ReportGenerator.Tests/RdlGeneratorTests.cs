@@ -98,7 +98,46 @@ namespace ReportGenerator.Tests
                     rdl.Descendants(ns + "Details").Descendants(ns + "Value").Select(v => v.Value));
                 Assert.Equal("SELECT * FROM [Northwind].[dbo].[Shippers]", rdl.Descendants(ns + "CommandText").Single().Value);
                 Assert.True(Ui.Get<MenuItem>(form, "mnuMainPublishAndPreview").Enabled);
+
+                // Widths are written with a dot whatever the machine's culture.
+                var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                try { generate.PerformClick(); }
+                finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
+                rdl = XDocument.Parse(Ui.Get<TextBox>(form, "txtRDL").Text);
+                Assert.Equal("4.5in", rdl.Descendants(ns + "Table").Single().Element(ns + "Width").Value);
+
+                // Reconnecting lists the tables anew: nothing is selected, so neither is offered.
+                Ui.Answering(() => Ui.Get<MenuItem>(form, "mnuMainFileConnect").PerformClick(), Ui.Fill(SqlServerFixture.ConnectString));
+                Assert.Null(Tables(form).SelectedNode);
+                Assert.False(generate.Enabled);
+                Assert.False(Ui.Get<MenuItem>(form, "mnuMainPublishAndPreview").Enabled);
             }
+        }
+
+        [Fact]
+        public void GenerateRdlNamesFieldsAndTextboxesWithIdentifiers()
+        {
+            string catalog = Path.Combine(Path.GetTempPath(), "rg-prices.catalog");
+            File.WriteAllText(catalog, "TABLE Shop.dbo.Prices: Unit-Price money, Qty int\n");
+            var server = new TdsServer(catalog);
+            server.Start(14331);
+            try
+            {
+                using (var form = Connect(SqlServerFixture.ConnectString.Replace("14330", "14331")))
+                {
+                    Tables(form).SelectedNode = Tables(form).Nodes[0];
+                    Ui.Get<MenuItem>(form, "mnuMainGenerateRDL").PerformClick();
+                    var rdl = XDocument.Parse(Ui.Get<TextBox>(form, "txtRDL").Text);
+                    XNamespace ns = rdl.Root.Name.Namespace;
+                    var field = rdl.Descendants(ns + "Field").First();
+                    Assert.Equal("Unit_Price", (string)field.Attribute("Name"));
+                    Assert.Equal("Unit-Price", field.Element(ns + "DataField").Value);
+                    Assert.Equal(new[] { "HeaderUnit_Price", "HeaderQty", "Unit_Price", "Qty" }, rdl.Descendants(ns + "Textbox").Select(t => (string)t.Attribute("Name")));
+                    Assert.Equal(new[] { "Unit-Price", "Qty", "=Fields!Unit_Price.Value", "=Fields!Qty.Value" }, rdl.Descendants(ns + "Textbox").Select(t => t.Element(ns + "Value").Value));
+                }
+            }
+            finally { server.Stop(); }
         }
 
         [Fact]

@@ -271,7 +271,7 @@ namespace ReportGenerator
                     GetDocument().xlsPutStr(0, 1, "SW+PT\n+SDL");
                     GetDocument().xlsPutStr(0, 1, "SW+PT\n+SDL\n+Creep");
                     GetDocument().xlsPutStr(0, 1, "LL");
-                    GetDocument().xlsPutStr(0, 1, "X");
+                    GetDocument().xlsPutStr(0, 1, "XL");
                     GetDocument().xlsPutStr(0, 1, "Sustained");
                     GetDocument().xlsPutStr(0, 1, "Total");
                     GetDocument().xlsRow++;

@@ -161,10 +161,12 @@ namespace ReportGenerator
 	        }			
             myReader.Close();
 
-	        // When fewer lines than nCommentLines were collected, nothing is removed, so header
-	        // lines can be left in the result and parsed as data.
+	        // When fewer lines than nCommentLines were collected, they are all header lines and
+	        // no rows remain.
 	        if (listString.Count >= nCommentLines)
 		        listString.RemoveRange(0, nCommentLines);
+	        else
+		        listString.Clear();
 
             string     cline="";
  	        for (int i=0; i<listString.Count; i++)

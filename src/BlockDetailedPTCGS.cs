@@ -247,6 +247,8 @@ namespace ReportGenerator
             GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 9, 0, 0, 0, 0);
             for (int ii = 0; ii < nData / 2; ii++)
             {
+                // Pair ii holds blocks 2ii and 2ii+1; ii itself may be moved on below.
+                int pair = ii;
                 GetDocument().myWriter.WriteLine("~DATA_TAB");
                 GetDocument().myWriter.WriteLine(" ");
                 GetDocument().myWriter.WriteLine("000");
@@ -274,8 +276,8 @@ namespace ReportGenerator
                 GetDocument().myWriter.WriteLine("^ " + str + " ^ ^ ^ " + str1 + " ^ ^ ^");  // The first chracter start with ^ , means first line blank 
                 for (int jj = 0; jj < 21; jj++)
                 {
-                    items = DataLines[ii * 21 + jj].Split(separator, System.StringSplitOptions.RemoveEmptyEntries);
-                    items1 = DataLines[(ii + 1) * 21 + jj].Split(separator, System.StringSplitOptions.RemoveEmptyEntries);
+                    items = DataLines[2 * pair * 21 + jj].Split(separator, System.StringSplitOptions.RemoveEmptyEntries);
+                    items1 = DataLines[(2 * pair + 1) * 21 + jj].Split(separator, System.StringSplitOptions.RemoveEmptyEntries);
 
                     // COnvert spaces to ^ to allow blanks, and to ensure proper data formatting, ^ also indicates a blank for the header
                     GetDocument().myWriter.WriteLine(items[0].Trim().Replace(" ", "^") + " " + items[1].Trim().Replace(" ", "^") + " "

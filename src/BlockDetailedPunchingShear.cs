@@ -167,8 +167,9 @@ namespace ReportGenerator {
             string[] ss;
             bool found = false;
 
-            // The file is opened again on each call and closed after the scan.
-            myReader = new StreamReader(FileName);
+            // The file is opened again on each call and closed after the scan, also when a
+            // setting fails to convert.
+            using (myReader = new StreamReader(FileName))
             while (!myReader.EndOfStream) {
                 s = myReader.ReadLine();
                 if (s.Trim() != "") {
@@ -325,7 +326,7 @@ namespace ReportGenerator {
                 GetDocument().xlsPutStr(0, 1, "Allow.");
                 GetDocument().xlsPutStr(0, 1, "Ratio");
                 GetDocument().xlsPutStr(0, 1, "As");
-                GetDocument().xlsPutStr(0, 1, "NStuds");
+                GetDocument().xlsPutStr(0, 1, GetDocument().ShearPlacementMethod == 1 ? "NStuds" : "NLegs");
                 GetDocument().xlsPutStr(0, 1, "Dist.");
 
                 GetDocument().xlsRow += 1;

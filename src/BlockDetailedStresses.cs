@@ -221,9 +221,9 @@ namespace ReportGenerator
             for (int i = 0; i < DataLines.Count; i++)
             {
                 item = DataLines[i];
-                // Data stops at the first line containing EndOfBlockString, and that line and
-                // everything after it are discarded.
-                if (item.Trim().Contains(EndOfBlockString))
+                // Data stops at the first line starting with EndOfBlockString, and that line and
+                // everything after it are discarded. A row such as "0.05 21.51 -3.20" does not.
+                if (item.Trim().StartsWith(EndOfBlockString))
                 {
                     DataLines.RemoveRange(i, DataLines.Count - i);
                     break;

@@ -209,8 +209,8 @@ namespace ReportGenerator
                 temp = myReader.ReadLine();
                 // ignore empty line
                 if (temp.Trim() == "") continue;
-                // special string to stop reading
-                if (temp.Trim().StartsWith("32")) { if (isStart) { break; } }
+                // The next "32.n" header stops reading; a data row for joint 32 or 325 does not.
+                if (temp.Trim().StartsWith("32.")) { if (isStart) { break; } }
                 // Only the first matching header is taken; with name "32.1 - " a header "32.10 -
                 // ..." does not match because the space after the number is part of name.
                 if (temp.Contains(name.ToUpper()) && !isStart)

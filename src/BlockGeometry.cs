@@ -1314,16 +1314,16 @@ namespace ReportGenerator
                         }
                         else if (double.Parse(strData[7]) > 0)
                         {
-                            // In this layout, tokens 2 to 6 are written into the upper-column
-                            // cells. Five "^" placeholders fill the lower-column cells, so the row
-                            // still has 12 cells.
+                            // In this layout, tokens 7 to 11 are written into the upper-column
+                            // cells, as in the sheet. Five "^" placeholders fill the lower-column
+                            // cells, so the row still has 12 cells.
                             GetDocument().myWriter.WriteLine(strData[0].Trim() + " " +
                                 strData[1].Trim().Replace(" ", "^") + " ^ ^ ^ ^ ^ " +
-                                strData[2].Trim().Replace(" ", "^") + " " +
-                                strData[3].Trim().Replace(" ", "^") + " " +
-                                strData[4].Trim().Replace(" ", "^") + " " +
-                                strData[5].Trim().Replace(" ", "^") + " " +
-                                strData[6].Trim().Replace(" ", "^"));
+                                strData[7].Trim().Replace(" ", "^") + " " +
+                                strData[8].Trim().Replace(" ", "^") + " " +
+                                strData[9].Trim().Replace(" ", "^") + " " +
+                                strData[10].Trim().Replace(" ", "^") + " " +
+                                strData[11].Trim().Replace(" ", "^"));
                         }
                         else
                         {

@@ -134,9 +134,8 @@ namespace ReportGenerator
             FileName = GetDocument().ArgumentList[0].Trim() + "\\compiled_load.int";
 
             // The 3.2 table comes from a different file. FileName is reused, and a missing
-            // compiled_load.int throws from the StreamReader constructor rather than being
-            // skipped.
-            DataLines = ReadBlockData("3.2 -", 2, "--", FileName);
+            // compiled_load.int leaves section 3.2 out.
+            DataLines = File.Exists(FileName) ? ReadBlockData("3.2 -", 2, "--", FileName) : null;
 
             if (DataLines != null)
             {

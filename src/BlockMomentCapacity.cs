@@ -116,10 +116,10 @@ namespace ReportGenerator
 					{
 						// The label reads SPAN (i + spanOffset) in the file, so with a left
 						// cantilever span 1 is looked up as "SPAN =2"; the file counts the
-						// cantilever as its own span.
+						// cantilever as its own span. The heading shows SPAN i, as in 34.2.
 						DataLines = ReadBlockData("SPAN =" + (i + spanOffset).ToString().Trim(), 1, "NOTE", FileName);
 						// 20180124 - initialCapacity.inv started with SPAN CL, SPAN 1...
-						WriteBlock34_1(DataLines, "SPAN " + (i + spanOffset).ToString().Trim());
+						WriteBlock34_1(DataLines, "SPAN " + (i).ToString().Trim());
 					}
 					if (GetDocument().RightCL == 1)
 					{
@@ -165,7 +165,7 @@ namespace ReportGenerator
 					}
 					for (i = 1; i <= GetDocument().nSpan; i++)
 					{
-						// The lookup key is shifted by spanOffset like in 34.1, but the printed
+						// The lookup key is shifted by spanOffset like in 34.1, and the printed
 						// heading below uses the unshifted i, so the heading shows SPAN 1 while
 						// the data comes from "SPAN =2" when a left cantilever exists.
 						DataLines = ReadBlockData("SPAN =" + (i + spanOffset).ToString().Trim(), 1, "NOTE", FileName);

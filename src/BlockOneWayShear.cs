@@ -272,7 +272,7 @@ namespace ReportGenerator
             }
             else
             {
-                GetDocument().myWriter.WriteLine("^ m cm T Tm ^ cm2 cm ^");
+                GetDocument().myWriter.WriteLine("^ m cm T Tm ^ cm2/m cm ^");
             }
             if (GetDocument().xlsBook != null)
             {
@@ -388,12 +388,19 @@ namespace ReportGenerator
             GetDocument().myWriter.WriteLine("12");
             GetDocument().myWriter.WriteLine("5 5 9 11 11 11 11 11 11 11 11 8");
             GetDocument().myWriter.WriteLine("X/L X d Vu Mu Vc Vco vcr Ratio Req. Spacing Base");
-            // Only SI gets a units line in the report table. For US and other units the report
-            // header ends at the names line, while the sheet still gets units for all three
-            // systems.
-            if (GetDocument().Unit == "SI")
+            // Every unit system gets a units line, as in the sheet; any Unit other than "US" or
+            // "SI" falls through to the metric-ton units.
+            if (GetDocument().Unit == "US")
+            {
+                GetDocument().myWriter.WriteLine("^ ft in k kft k k k ^ in2/ft in ^");
+            }
+            else if (GetDocument().Unit == "SI")
             {
                 GetDocument().myWriter.WriteLine("^ m mm kN kNm kN kN kN ^ mm2/m mm ^");
+            }
+            else
+            {
+                GetDocument().myWriter.WriteLine("^ m cm T Tm T T T ^ cm2/m cm ^");
             }
             if (GetDocument().xlsBook != null)
             {
@@ -507,6 +514,7 @@ namespace ReportGenerator
                     break;
             }
             s = myReader.ReadLine();
+            myReader.Close();
             // Any non-numeric text on that line makes Int32.Parse throw.
             int designCode = Int32.Parse(s);
             return (designCode == 2 || designCode == 10);

@@ -340,10 +340,9 @@ namespace ReportGenerator
             for (int i = 0; i < DataList.Count; i++)
             {
                 tmp2 = DataList[i];
-                // Only the line is upper-cased, not EndOfBlockString. An end marker in lower or
-                // mixed case, such as "Notes", therefore matches only lines that start with it in
-                // upper case.
-                if (tmp2.Trim().ToUpper().StartsWith(EndOfBlockString))
+                // Both the line and EndOfBlockString are upper-cased, so an end marker in mixed
+                // case, such as "Notes", matches a line in any case.
+                if (tmp2.Trim().ToUpper().StartsWith(EndOfBlockString.ToUpper()))
                 {
                     DataList.RemoveRange(i, DataList.Count - i);
                     break;

@@ -94,10 +94,9 @@ namespace ReportGenerator
                 {
                     if(iline.Contains(strForBuildingCode))
                     {
-                        // Takes everything after the first 25 characters, which is the length of
-                        // the "DESIGN CODE SELECTED .. " marker; this only works if the marker
-                        // starts the line. If several lines match, the last one wins.
-                        SelectedBuildingCode = iline.Substring(25);
+                        // Takes everything after the "DESIGN CODE SELECTED .. " marker, wherever
+                        // it stands in the line. If several lines match, the last one wins.
+                        SelectedBuildingCode = iline.Substring(iline.IndexOf(strForBuildingCode) + strForBuildingCode.Length);
                     }
                 }
             }

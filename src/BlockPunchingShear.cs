@@ -728,10 +728,10 @@ namespace ReportGenerator
             {
                 SplitBuf = record.Split(spacer, StringSplitOptions.RemoveEmptyEntries);
                 // A line that holds only a column label produces a row with empty cells and no
-                // data.
+                // data: the label and ten blanks, as declared.
                 if (SplitBuf.GetLength(0) == 1)
                 {
-                    GetDocument().myWriter.WriteLine(SplitBuf[0].Trim() + " ^ ^ ^ ^ ^ ^ ^ ^ ^");
+                    GetDocument().myWriter.WriteLine(SplitBuf[0].Trim() + " ^ ^ ^ ^ ^ ^ ^ ^ ^ ^");
                     if (GetDocument().xlsBook != null && !concise)
                     {
                         GetDocument().xlsRow++;
@@ -745,7 +745,7 @@ namespace ReportGenerator
                 }
                 else if (SplitBuf[1] == "Not")
                 {
-                    GetDocument().myWriter.WriteLine(SplitBuf[0].Trim() + " --- --- ^ ^ ^ ^ ^ ^");
+                    GetDocument().myWriter.WriteLine(SplitBuf[0].Trim() + " --- --- ^ ^ ^ ^ ^ ^ ^ ^");
                     if (GetDocument().xlsBook != null && !concise)
                     {
                         GetDocument().xlsRow++;
@@ -753,7 +753,7 @@ namespace ReportGenerator
                         GetDocument().xlsPutStr(0, 1, SplitBuf[0]);
                         GetDocument().xlsPutStr(0, 1, "---");
                         GetDocument().xlsPutStr(0, 1, "---");
-                        for (int i = 1; i <= 10; i++)
+                        for (int i = 1; i <= 8; i++)
                         {
                             GetDocument().xlsPutStr(0, 1, " ");
                         }
@@ -769,7 +769,7 @@ namespace ReportGenerator
                         GetDocument().xlsPutStr(0, 1, SplitBuf[0]);
                         GetDocument().xlsPutStr(0, 1, "***");
                         GetDocument().xlsPutStr(0, 1, "***");
-                        for (int i = 1; i <= 10; i++)
+                        for (int i = 1; i <= 8; i++)
                         {
                             GetDocument().xlsPutStr(0, 1, " ");
                         }
@@ -821,14 +821,21 @@ namespace ReportGenerator
 
                     // The last row is written piece by piece and padded with "^" up to ten value
                     // columns. This keeps every row at the eleven columns declared in the table
-                    // header. This row is written to the report only; the sheet gets no row for
-                    // it.
+                    // header. The sheet gets the same row, its unused cells left empty.
                     if (mod > 0)
                     {
                         GetDocument().myWriter.Write(SplitBuf[0].Trim() + " ");
+                        if (GetDocument().xlsBook != null && !concise)
+                        {
+                            GetDocument().xlsRow++;
+                            GetDocument().xlsCol = 0;
+                            GetDocument().xlsPutStr(0, 1, SplitBuf[0]);
+                        }
                         for (int i = 1; i <= mod; i++)
                         {
                             GetDocument().myWriter.Write(SplitBuf[i + (left - 1) * 10].Trim().Replace(" ", "^") + " ");
+                            if (GetDocument().xlsBook != null && !concise)
+                                GetDocument().xlsPutStr(0, 1, SplitBuf[i + (left - 1) * 10]);
                         }
                         for (int i = mod + 1; i <= 10; i++)
                         {

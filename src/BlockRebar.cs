@@ -468,13 +468,13 @@ namespace ReportGenerator
                             // or a worksheet title row.
                             if (concise)
                             {
-                                // Both branches here test the Sec_10_2_2 flag, whichever block
-                                // type is being processed.
-                                if (GetDocument().Sec_10_2_2) WriteBlock93Concise(TopSteel, BotSteel, "2 Total Strip Steel Disposition");
+                                // Both branches test the x.2.2 flag of the block type being
+                                // processed.
+                                if (IsRedistributed() ? GetDocument().Sec_11_2_2 : GetDocument().Sec_10_2_2) WriteBlock93Concise(TopSteel, BotSteel, "2 Total Strip Steel Disposition");
                             }
                             else
                             {
-                                if (GetDocument().Sec_10_2_2) WriteBlock93(TopSteel, BotSteel, "2 Total Strip Steel Disposition");
+                                if (IsRedistributed() ? GetDocument().Sec_11_2_2 : GetDocument().Sec_10_2_2) WriteBlock93(TopSteel, BotSteel, "2 Total Strip Steel Disposition");
                             }
                         }
 

@@ -267,6 +267,7 @@ public Book	xlsBook;
         #region Read Model General Data
         public bool ReadModelGeneralData()
         {            
+            StreamReader sr1 = null;
             try            
             {
                 List<string> lst = new List<string>();
@@ -275,7 +276,7 @@ public Book	xlsBook;
                 ReadProgramFolder();
 
                 //read geometry.dat
-                StreamReader sr1 = new StreamReader(ArgumentList[0] + "\\geometry.dat");
+                sr1 = new StreamReader(ArgumentList[0] + "\\geometry.dat");
 
                 sr1.ReadLine();
                 GeneralTitle = sr1.ReadLine().Trim();
@@ -401,7 +402,9 @@ public Book	xlsBook;
             {
                 // Any exception from a missing file, a short line or a bad number ends up here
                 // with the same message, and the method returns false. Fields already assigned
-                // before the failure keep their new values.
+                // before the failure keep their new values; the geometry file is closed.
+                if (sr1 != null)
+                    sr1.Close();
                 Console.Beep();
                 MessageBox.Show("No results available. You must execute analysis first.");
                 return false;
@@ -715,6 +718,7 @@ public Book	xlsBook;
                 LoadCombinations.Add(combination);
             }
 
+            myReader.Close();
             // now, load combination list has been completed.
 
             combination1 = new CLoadCombination();
@@ -765,6 +769,7 @@ public Book	xlsBook;
             }
 
             str = myReader.ReadLine();
+            myReader.Close();
             string[] args1 = str.Split(strArr, StringSplitOptions.RemoveEmptyEntries);
 
             InvestigationMode = int.Parse(args1[4]);

@@ -119,6 +119,8 @@ namespace ReportGenerator
             }
             if (File.Exists(FileName))
             {
+                // A process of an earlier call, or of the renderer, must not stand for this one.
+                myProcess = null;
                 try
                 {
                     // The name is wrapped in quotes so a path with spaces reaches the program as a
@@ -140,9 +142,8 @@ namespace ReportGenerator
                     }
                 }           
                  
-                // myProcess is a field, so this test sees whatever it held before this call when
-                // neither start above assigned it. The fallback opens the file with its associated
-                // program through the shell.
+                // myProcess is still null when neither start above succeeded. The fallback opens
+                // the file with its associated program through the shell.
                 if (myProcess == null)
                 {
                     myProcess = System.Diagnostics.Process.Start("\"" + FileName + "\"");

@@ -43,12 +43,14 @@ namespace ReportGenerator
 
                 try
                 {
-                    // An IOException is swallowed here and myWriter keeps its old value. The
-                    // WriteLine of ~SCRIPT_BEGIN below then runs against that value.
                     GetDocument().myWriter = new StreamWriter(this.mySaveDialog.FileName);
                 }
                 catch (System.IO.IOException)
                 {
+                    // An empty step name tells the caller that the chosen file could not be
+                    // opened, for example because it is open elsewhere.
+                    GetDocument().err_process_begin = "";
+                    throw;
                 }
 
                 // CREATE THE SPREADSHEET OBJECT AND POPULATE THE COVER PAGE
@@ -435,8 +437,9 @@ namespace ReportGenerator
                     // written only if at least one average was added.
                     if (concVolTotal > tol)
                     {
-                        // Weight over concrete volume is labelled with getUnitWeightPerArea, and
-                        // weight over area is labelled with getUnitWeightPerVol.
+                        // InsertConcreteVolume takes the area first, so concVolTotal holds the
+                        // area and concArea the volume: weight over area is labelled with
+                        // getUnitWeightPerArea, and weight over volume with getUnitWeightPerVol.
                         valString = valString + (rbarWeightTotal / concVolTotal).ToString("0.00") + " "
                                   + unitAreaWeight + ", ";
                     }

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Data.OleDb;
 using System.IO;
+using System.Globalization;
 using System.Resources;
 using libxl;
 
@@ -47,7 +48,7 @@ namespace ReportGenerator
                       StringSplitOptions.RemoveEmptyEntries);
                     // Only the first token is parsed as the weight. If several lines match, the
                     // last one wins.
-                    usedStrand = Convert.ToDouble(columns[0]);
+                    usedStrand = Convert.ToDouble(columns[0], CultureInfo.InvariantCulture);
                     // The rest of the line, lowercased and with its unit text, is printed as is.
                     // The parsed number is used only for the averages.
                     tendonTotalWeight = strand.ToLower();
@@ -250,8 +251,8 @@ namespace ReportGenerator
 
                             // Total area is column 34 times the quantity in column 18. For
                             // example, 200 × 3 gives 600.00.
-                            double dfTotalBarArea = (Convert.ToDouble(columns[34]) * Convert.ToDouble(columns[18]));
-                            int ssid = (int)Convert.ToDouble(columns[7]);
+                            double dfTotalBarArea = (Convert.ToDouble(columns[34], CultureInfo.InvariantCulture) * Convert.ToDouble(columns[18], CultureInfo.InvariantCulture));
+                            int ssid = (int)Convert.ToDouble(columns[7], CultureInfo.InvariantCulture);
                             string ss = Convert.ToString(ssid);
                             // Span ids -2 and -1 are printed as CL and CR. Other ids are printed
                             // as numbers.
@@ -267,15 +268,15 @@ namespace ReportGenerator
                             datatextcolumn = ss;
                             datatextcolumn += columns[10];
                             // The ".00" format drops the leading zero, so 0.5 prints as ".50".
-                            datatextcolumn += Convert.ToDouble(columns[14]).ToString(".00");
+                            datatextcolumn += Convert.ToDouble(columns[14], CultureInfo.InvariantCulture).ToString(".00");
                             datatextcolumn += " ";
-                            datatextcolumn += Convert.ToDouble(columns[18]).ToString("0");
+                            datatextcolumn += Convert.ToDouble(columns[18], CultureInfo.InvariantCulture).ToString("0");
                             datatextcolumn += " ";
-                            datatextcolumn += Convert.ToDouble(columns[22]).ToString("##.#");
+                            datatextcolumn += Convert.ToDouble(columns[22], CultureInfo.InvariantCulture).ToString("##.#");
                             datatextcolumn += " ";
-                            datatextcolumn += Convert.ToDouble(columns[26]).ToString(".00");
+                            datatextcolumn += Convert.ToDouble(columns[26], CultureInfo.InvariantCulture).ToString(".00");
                             datatextcolumn += " ";
-                            datatextcolumn += Convert.ToDouble(columns[30]).ToString(".00");
+                            datatextcolumn += Convert.ToDouble(columns[30], CultureInfo.InvariantCulture).ToString(".00");
                             datatextcolumn += " ";
                             datatextcolumn += dfTotalBarArea.ToString(".00");
                             isolatedList.Add(datatextcolumn);
@@ -553,7 +554,7 @@ namespace ReportGenerator
             GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 10, 0, 0, 0, 0);
 
             // If the marker never appears, Volume is still empty here and the conversion throws.
-            dfConcVol = Convert.ToDouble(Volume);
+            dfConcVol = Convert.ToDouble(Volume, CultureInfo.InvariantCulture);
             if (GetDocument().Unit == "SI")
             {
                 Volume = dfConcVol.ToString(".00");

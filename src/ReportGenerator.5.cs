@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using System.IO;
+using System.Globalization;
 namespace ReportGenerator
 {
 	public partial class ReportGenerator : Form
@@ -677,9 +678,9 @@ namespace ReportGenerator
 					}
 				}
 			}
-			// Every factor string is parsed below with Convert.ToDecimal under the current
-			// culture. A token that is not a number in that culture, including an empty token left
-			// by a trailing space, throws here because nothing catches it.
+			// Every factor string is parsed below with Convert.ToDecimal in the invariant culture,
+			// as the file writes them with a dot. A token that is not a number, including an empty
+			// token left by a trailing space, throws here because nothing catches it.
 			streamReader.Close();
 			GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 10, 0, 0, 0, 0);
 			GeneralDataBlock.WriteBlankLine(1);
@@ -711,11 +712,11 @@ namespace ReportGenerator
 			{
 				array57 = new double[5]
 				{
-					(double)Convert.ToDecimal(array[k]),
-					(double)Convert.ToDecimal(array2[k]),
-					(double)Convert.ToDecimal(array3[k]),
-					(double)Convert.ToDecimal(array4[k]),
-					(double)Convert.ToDecimal(array5[k])
+					(double)Convert.ToDecimal(array[k], CultureInfo.InvariantCulture),
+					(double)Convert.ToDecimal(array2[k], CultureInfo.InvariantCulture),
+					(double)Convert.ToDecimal(array3[k], CultureInfo.InvariantCulture),
+					(double)Convert.ToDecimal(array4[k], CultureInfo.InvariantCulture),
+					(double)Convert.ToDecimal(array5[k], CultureInfo.InvariantCulture)
 				};
 
 				// An empty result means this slot contributes no line.
@@ -764,11 +765,11 @@ namespace ReportGenerator
 			{
 				array58 = new double[5]
 				{
-					(double)Convert.ToDecimal(array6[l]),
-					(double)Convert.ToDecimal(array7[l]),
-					(double)Convert.ToDecimal(array8[l]),
-					(double)Convert.ToDecimal(array9[l]),
-					(double)Convert.ToDecimal(array10[l])
+					(double)Convert.ToDecimal(array6[l], CultureInfo.InvariantCulture),
+					(double)Convert.ToDecimal(array7[l], CultureInfo.InvariantCulture),
+					(double)Convert.ToDecimal(array8[l], CultureInfo.InvariantCulture),
+					(double)Convert.ToDecimal(array9[l], CultureInfo.InvariantCulture),
+					(double)Convert.ToDecimal(array10[l], CultureInfo.InvariantCulture)
 				};
 				string text60 = getDetailCombi(array58, array56);
 				if (text60.Length > 0)
@@ -799,11 +800,11 @@ namespace ReportGenerator
 			{
 				array57 = new double[5]
 				{
-					(double)Convert.ToDecimal(text5),
-					(double)Convert.ToDecimal(text6),
-					(double)Convert.ToDecimal(text7),
-					(double)Convert.ToDecimal(text8),
-					(double)Convert.ToDecimal(text9)
+					(double)Convert.ToDecimal(text5, CultureInfo.InvariantCulture),
+					(double)Convert.ToDecimal(text6, CultureInfo.InvariantCulture),
+					(double)Convert.ToDecimal(text7, CultureInfo.InvariantCulture),
+					(double)Convert.ToDecimal(text8, CultureInfo.InvariantCulture),
+					(double)Convert.ToDecimal(text9, CultureInfo.InvariantCulture)
 				};
 
 				string text61 = getDetailCombi(array57, array56);
@@ -879,12 +880,12 @@ namespace ReportGenerator
 							// 1 1" gives SW 1.2, LL 1.6, SDL 1, X 1, Sec 1, Lat 0.5.
 							array2 = new double[6]
 							{
-								Convert.ToDouble(array[0]),
-								Convert.ToDouble(array[1]),
-								Convert.ToDouble(array[4]),
-								Convert.ToDouble(array[5]),
-								Convert.ToDouble(array[2]),
-								Convert.ToDouble(array[3])
+								Convert.ToDouble(array[0], CultureInfo.InvariantCulture),
+								Convert.ToDouble(array[1], CultureInfo.InvariantCulture),
+								Convert.ToDouble(array[4], CultureInfo.InvariantCulture),
+								Convert.ToDouble(array[5], CultureInfo.InvariantCulture),
+								Convert.ToDouble(array[2], CultureInfo.InvariantCulture),
+								Convert.ToDouble(array[3], CultureInfo.InvariantCulture)
 							};
 							array3 = new string[6]
 							{
@@ -912,12 +913,12 @@ namespace ReportGenerator
 							string[] array4 = text7.Split(separator);
 							// If this line fails to parse, text from the first combination is kept
 							// and only the second is lost.
-							array2[0] = Convert.ToDouble(array4[0]);
-							array2[1] = Convert.ToDouble(array4[1]);
-							array2[2] = Convert.ToDouble(array4[4]);
-							array2[3] = Convert.ToDouble(array4[5]);
-							array2[4] = Convert.ToDouble(array4[2]);
-							array2[5] = Convert.ToDouble(array4[3]);
+							array2[0] = Convert.ToDouble(array4[0], CultureInfo.InvariantCulture);
+							array2[1] = Convert.ToDouble(array4[1], CultureInfo.InvariantCulture);
+							array2[2] = Convert.ToDouble(array4[4], CultureInfo.InvariantCulture);
+							array2[3] = Convert.ToDouble(array4[5], CultureInfo.InvariantCulture);
+							array2[4] = Convert.ToDouble(array4[2], CultureInfo.InvariantCulture);
+							array2[5] = Convert.ToDouble(array4[3], CultureInfo.InvariantCulture);
 							text2 = getDetailCombi(array2, array3);
 							if (text2.Length > 0)
 							{

@@ -344,29 +344,37 @@ namespace ReportGenerator
                     }
                     catch { MessageBox.Show("Error copying style file."); }
 
+                    bool processed = false;
                     try
                     {
                         // The argument folder is made current again just before ProcessBlocks, so
                         // the relative graph files resolve there.
                         Directory.SetCurrentDirectory(myntabfile);
                         ProcessBlocks(true);
+                        processed = true;
 
                         // The program path is not quoted: Mono does not find a quoted one.
                         myProcess = System.Diagnostics.Process.Start(GetDocument().ProgramFolder + @"Report\adptrgexe", "\"" + myrptfile + "\"");
                         // Blocks the form until the external program ends, so the .rtf file exists
                         // before ReportView opens it.
                         myProcess.WaitForExit();
+                        myProcess.Close();
 
                         ReportView(myrtffile);
 
                     }
-                    catch
+                    // A failure inside ProcessBlocks goes on to the handler below, which names
+                    // the section.
+                    catch when (processed)
                     {
                         MessageBox.Show("error locating adptrgexe");
                     }
                 }
                 catch
                 {
+                    // The report file is closed, so that it is not left open and locked.
+                    if (GetDocument().myWriter != null)
+                        GetDocument().myWriter.Close();
                     // A non-empty err_process_begin names the section whose processing failed. It
                     // is cleared after the message so the next failure isn't blamed on it. When it
                     // is empty, the failure is taken to be a locked output file.

@@ -121,17 +121,17 @@ namespace ReportGenerator
                 XmlNodeList nodes = settingsDoc.GetElementsByTagName("COMPANYINFOA");
                 foreach (XmlNode node in nodes)
                 {
-                    myDoc.CompanyInfo1 = node.InnerXml.ToString();
+                    myDoc.CompanyInfo1 = node.InnerText;
                 }
                 nodes = settingsDoc.GetElementsByTagName("COMPANYINFOB");
                 foreach (XmlNode node in nodes)
                 {
-                    myDoc.CompanyInfo2 = node.InnerXml.ToString();
+                    myDoc.CompanyInfo2 = node.InnerText;
                 }
                 nodes = settingsDoc.GetElementsByTagName("COMPANYLOGO");
                 foreach (XmlNode node in nodes)
                 {
-                    myDoc.CompanyLogo = node.InnerXml.ToString();
+                    myDoc.CompanyLogo = node.InnerText;
                 }
 
                 return true;
@@ -195,6 +195,8 @@ namespace ReportGenerator
             string thisName = "";
             bool ReadingIndex = false;
             
+            // The reader is closed also when an entry fails to convert.
+            using (XmlRdr)
             while ((XmlRdr.Read()))
             {
                 if (XmlRdr.NodeType == XmlNodeType.Element && XmlRdr.Name == "USER_SETTING" && !ReadingIndex)
@@ -357,7 +359,7 @@ namespace ReportGenerator
 
         /// <summary>
         /// Rewrites the settings file line by line, replacing any line that mentions a company tag
-        /// with a freshly built element. Values are not escaped, and if the read fails, the file is
+        /// with a freshly built element. Values are escaped, and if the read fails, the file is
         /// truncated to empty.
         /// </summary>
         public void XMLUpdateCompany()
@@ -393,19 +395,19 @@ namespace ReportGenerator
                     bool notfoundcompinfo = false;
                     if (theLine.Contains("COMPANYINFOA"))
                     {
-                        string NewLine = "<COMPANYINFOA>" + myDoc.CompanyInfo1 + "</COMPANYINFOA>";
+                        string NewLine = "<COMPANYINFOA>" + System.Security.SecurityElement.Escape(myDoc.CompanyInfo1) + "</COMPANYINFOA>";
                         sw.WriteLine(NewLine);
                         notfoundcompinfo = true;
                     }
                     if (theLine.Contains("COMPANYINFOB"))
                     {
-                        string NewLine = "<COMPANYINFOB>" + myDoc.CompanyInfo2 + "</COMPANYINFOB>";
+                        string NewLine = "<COMPANYINFOB>" + System.Security.SecurityElement.Escape(myDoc.CompanyInfo2) + "</COMPANYINFOB>";
                         sw.WriteLine(NewLine);
                         notfoundcompinfo = true;
                     }
                     if (theLine.Contains("COMPANYLOGO"))
                     {
-                        string NewLine = "<COMPANYLOGO>" + myDoc.CompanyLogo + "</COMPANYLOGO>";
+                        string NewLine = "<COMPANYLOGO>" + System.Security.SecurityElement.Escape(myDoc.CompanyLogo) + "</COMPANYLOGO>";
                         sw.WriteLine(NewLine);
                         notfoundcompinfo = true;
                     }

@@ -18,6 +18,9 @@ namespace ReportGenerator
         private static extern bool UnmapViewOfFile(IntPtr pvBaseAddress);
 
         [DllImport("Kernel32", SetLastError = true)]
+        private static extern bool CloseHandle(IntPtr hObject);
+
+        [DllImport("Kernel32", SetLastError = true)]
         private static extern UIntPtr VirtualQuery(IntPtr lpAddress, [In, Out] IntPtr[] lpBuffer, UIntPtr dwLength);
 
         // size in bytes of the mapped view starting at pView (RegionSize of MEMORY_BASIC_INFORMATION)
@@ -62,9 +65,9 @@ namespace ReportGenerator
                      // with a 4096-byte view the count can be at most 4092.
                      if (temp[0] >= 0 && temp[0] <= viewSize - 4)
                      {
-                     // One extra byte is left at zero beyond the copied count plus prefix; Trim
-                     // does not remove a NUL character.
-                     byte[] memdata = new byte[temp[0] + 5];
+                     // The buffer holds exactly the prefix and the counted text, so the last
+                     // value gets no trailing NUL character.
+                     byte[] memdata = new byte[temp[0] + 4];
                      Marshal.Copy(pData, memdata, 0, temp[0] + 4);
 
                      // replace the length prefix with spaces so trimming removes it
@@ -91,10 +94,9 @@ namespace ReportGenerator
                         }
                     }
                      }
-                    // The mapping handle from OpenFileMapping is never closed; only the view is
-                    // unmapped.
                     UnmapViewOfFile(pData);
                 }
+                CloseHandle(hMap);
             }
 
             return valueout;

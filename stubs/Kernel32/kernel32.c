@@ -1,4 +1,4 @@
-/* Replacement for the four Kernel32 file-mapping calls that SharedMemory.cs makes (no Kernel32 on
+/* Replacement for the Kernel32 file-mapping calls that SharedMemory.cs makes (no Kernel32 on
  * Linux): a named mapping is a POSIX shared memory object of the same name, as the host stand-in
  * creates it. Built by the report generator's build as libKernel32.so beside ReportGenerator.exe. */
 #include <fcntl.h>
@@ -22,6 +22,11 @@ void *OpenFileMapping(uint32_t access, int32_t inherit, const char *name)
     path[sizeof(path) - 1] = 0;
     int fd = shm_open(path, (access & FILE_MAP_WRITE) ? O_RDWR : O_RDONLY, 0);
     return fd < 0 ? NULL : (void *)(intptr_t)(fd + 1);
+}
+
+int32_t CloseHandle(void *handle)
+{
+    return close((int)(intptr_t)handle - 1) == 0;
 }
 
 /* A byte count of 0 maps the whole object from the offset. */

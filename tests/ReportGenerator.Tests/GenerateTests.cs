@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using NPOI.HSSF.UserModel;
 using SIL.FieldWorks.Common.Controls;
@@ -44,6 +45,9 @@ namespace ReportGenerator.Tests
             string file;
             using (var form = OpenCopy(out file))
             {
+                // The design code marker at the start of its line.
+                string blk1 = Path.Combine(Path.GetDirectoryName(file), "results", "blk1.dat");
+                File.WriteAllText(blk1, File.ReadAllText(blk1).Replace(" DESIGN CODE SELECTED", "DESIGN CODE SELECTED"));
                 var messages = Generate(form, file, "Concise Report", "Tabular Reports - Compact");
                 Assert.Equal(new string[0], messages);
 
@@ -51,6 +55,7 @@ namespace ReportGenerator.Tests
                 Assert.Contains("Two Span Post-Tensioned Slab", rpt);
                 Assert.Contains("TABLE OF CONTENT:", rpt);
                 Assert.Contains("1.  1.2 SW  +  1.6 LL  +  1.2 SDL  +  1 HYP", rpt);
+                Assert.Contains("Service load combinations\n    Sustained Load\n", rpt);
                 Assert.Contains("Total volume of concrete = 1872.00ft3", rpt);
                 Assert.Contains("Total weight of tendon = 1250.00 lbs", rpt);
                 Assert.Contains("1 SW 0.00 62.40 -118.60 12.90 -20.30", rpt);
@@ -65,6 +70,52 @@ namespace ReportGenerator.Tests
                 Assert.Contains(@"\wmetafile8", rtf);
                 Assert.Contains(@"62.40\cell", rtf);
                 Assert.Equal(1, Ui.CloseViewers(file));
+                // Each read of the host's shared memory closes its mapping again.
+                Assert.Equal(0, OpenHandles("/dev/shm/ADAPTtwospan"));
+            }
+        }
+
+        [DllImport("libc")]
+        private static extern int readlink(string path, byte[] target, int size);
+
+        /// <summary>How many of this process's file descriptors are open on the file.</summary>
+        private static int OpenHandles(string file)
+        {
+            byte[] target = new byte[4096];
+            return Directory.GetFiles("/proc/self/fd").Count(fd =>
+            {
+                int length = readlink(fd, target, target.Length);
+                return length > 0 && System.Text.Encoding.UTF8.GetString(target, 0, length) == file;
+            });
+        }
+
+        [Fact]
+        public void LoadFactorsWrittenWithDotsAreReadInAnyCulture()
+        {
+            string file;
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            using (var form = OpenCopy(out file))
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                try { Generate(form, file, "Concise Report"); }
+                finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
+                Ui.CloseViewers(file);
+                string rpt = File.ReadAllText(Path.ChangeExtension(file, ".rpt"));
+                Assert.Contains("1.  1,2 SW  +  1,6 LL  +  1,2 SDL  +  1 HYP", rpt);
+                Assert.Contains("1. U =  1,2 SW  +  1,6 LL  +  1 Sec  +  1 Lat", rpt);
+            }
+        }
+
+        [Fact]
+        public void AReportFileOpenElsewhereIsReportedAsSuch()
+        {
+            string file;
+            using (var form = OpenCopy(out file))
+            using (File.Open(Path.ChangeExtension(file, ".rpt"), FileMode.Create, FileAccess.ReadWrite, FileShare.None))
+            {
+                // The script beside the chosen report is open elsewhere.
+                var messages = Generate(form, file, "Tabular Reports - Compact");
+                Assert.Equal(new[] { "Selected file is already open. Either close the file or choose another name." }, messages);
             }
         }
 
@@ -104,6 +155,11 @@ namespace ReportGenerator.Tests
                 var values = Enumerable.Range(0, moments.LastRowNum + 1).Select(moments.GetRow).Where(r => r != null)
                     .SelectMany(r => r.Cells).Where(c => c.CellType == NPOI.SS.UserModel.CellType.Numeric).Select(c => c.NumericCellValue);
                 Assert.Contains(-118.60, values);
+
+                // The last, short row of a punching reinforcement line is on the sheet too.
+                var punching = book.GetSheet("(13)");
+                Assert.Contains(Enumerable.Range(0, punching.LastRowNum + 1).Select(punching.GetRow), r => r != null && r.GetCell(2) != null
+                    && r.GetCell(2).CellType == NPOI.SS.UserModel.CellType.Numeric && r.GetCell(2).NumericCellValue == 46.50);
             }
         }
     }

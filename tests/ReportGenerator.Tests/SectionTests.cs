@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -93,11 +94,96 @@ namespace ReportGenerator.Tests
         }
 
         [Fact]
+        public void BritishOneWayShearTableHasItsUnits()
+        {
+            // Design code 2 is British; the beam is post-tensioned and in US units.
+            string rpt = Process("beam", run => Edit(run, "criteria.dat", "888 910\n1", "888 910\n2"));
+            Assert.Contains("X/L X d Vu Mu Vc Vco vcr Ratio Req. Spacing Base\n^ ft in k kft k k k ^ in2/ft in ^\n0.00 ",
+                Section(rpt, "12.1 Shear Calculation Envelope", "~END_DATA_TAB"));
+        }
+
+        [Fact]
         public void AMissingResultFileLeavesItsSectionOut()
         {
-            string rpt = Process("twospan", run => File.Delete(Path.Combine(run, "friction.dat")));
+            string rpt = Process("twospan", run =>
+            {
+                File.Delete(Path.Combine(run, "friction.dat"));
+                File.Delete(Path.Combine(run, "compiled_load.int"));
+            });
             Assert.DoesNotContain("15 - FRICTION", rpt);
             Assert.Contains("14 - DEFLECTIONS", rpt);
+            Assert.Contains("3.1 Loading As Appears in User's Input Screen", rpt);
+            Assert.DoesNotContain("3.2 Compiled loads", rpt);
+        }
+
+        /// <summary>Replaces the first (or, with last, the last) occurrence of a text in a result file.</summary>
+        private static void Edit(string run, string file, string text, string with, bool last = false)
+        {
+            string path = Path.Combine(run, file);
+            string all = File.ReadAllText(path);
+            int at = last ? all.LastIndexOf(text) : all.IndexOf(text);
+            Assert.True(at >= 0, text + " is not in " + file);
+            File.WriteAllText(path, all.Substring(0, at) + with + all.Substring(at + text.Length));
+        }
+
+        [Fact]
+        public void RowsLikeMarkersOrShortOfValuesKeepTheirPlace()
+        {
+            string rpt = Process("twospan", run =>
+            {
+                // Joint 32 in a 32.n block, and a value ending in 1 before a negative stress.
+                Edit(run, "twospan_unb.und", "   1   11.50", "   32   11.50");
+                Edit(run, "stress.dat", "   0.05   21.50   23.00", "   0.05   21.51 -23.00");
+                // A support with an upper column only, and punching rows of an unchecked column
+                // and of a bare label.
+                Edit(run, "blk2.dat", "   2   18.00   10.00   18.00   18.00   12.00   18.00   18.00   1   1   0   0",
+                    "   2   18.00   0.00   0   0   0   0   12.00   20.00   24.00   1   1");
+                Edit(run, "punout_compact.dat", "   3   31.50   33.00   34.50   36.00   37.50   39.00   40.50   42.00   43.50   45.00   46.50   48.00   49.50   51.00   52.50",
+                    "   3   Not checked\n   4", last: true);
+                // The last reactions table holds its header lines only.
+                string blk10 = Path.Combine(run, "blk10.dat");
+                string[] lines = File.ReadAllLines(blk10);
+                File.WriteAllLines(blk10, lines.Take(lines.Length - 4));
+            });
+            Assert.Contains("\n32 11.50 13.00 ", Section(rpt, "32.1 Unbalanced Moment Reinforcement", "32.2 "));
+            Assert.Contains("\n2 21.50 23.00 ", Section(rpt, "32.1 Unbalanced Moment Reinforcement", "32.2 "));
+            Assert.Contains("\n0.10 31.50 33.00 ", Section(rpt, "27 - DETAILED STRESSES", "Env-1"));
+            Assert.Contains("\n2 18.00 ^ ^ ^ ^ ^ 12.00 20.00 24.00 1 1\n", Section(rpt, "2.7 Support Width and Column Data", "~END_DATA_TAB"));
+            string punching = Section(rpt, "Col. Dist N_Legs", "~END_DATA_TAB");
+            Assert.Contains("\n3 --- --- ^ ^ ^ ^ ^ ^ ^ ^\n", punching);
+            Assert.Contains("\n4 ^ ^ ^ ^ ^ ^ ^ ^ ^ ^\n", punching);
+            Assert.Contains("Load Combination: STRENGTH_2", Section(rpt, "25 - FACTORED MOMENTS AND REACTIONS", "26 - "));
+        }
+
+        [Fact]
+        public void CapacitySpansAfterALeftCantileverKeepTheirNumbers()
+        {
+            string rpt = Process("twospan", run =>
+            {
+                // One span after a left cantilever: the capacity file counts it as span 2. Moments
+                // at centerline and no tendon files, as those files have no cantilever.
+                string geometry = Path.Combine(run, "geometry.dat");
+                string[] lines = File.ReadAllLines(geometry);
+                lines[10] = "1 1 2";
+                lines[15] = "1 1 0";
+                File.WriteAllLines(geometry, lines);
+                foreach (string file in new[] { "ptcgs.dat", "ptreq.dat" }) File.Delete(Path.Combine(run, file));
+            });
+            Assert.Contains("\nSPAN 1\n", Section(rpt, "34.1 - Based on User Entered Values", "35."));
+            Assert.DoesNotContain("SPAN 2", Section(rpt, "34.1 - Based on User Entered Values", "35."));
+        }
+
+        [Fact]
+        public void RedistributedDispositionFollowsItsOwnSection()
+        {
+            // Only the redistributed rebar has a total strip disposition.
+            string rpt = Process("twospan", run => File.AppendAllText(Path.Combine(run, "rebarlen_rds.dat"),
+                "12.4.2 - TOTAL STRIP TOP DISPOSITION\n   (1)\n   (2)\n   (3)\n   (4)\n   1   7   0.00   4   5   8.00\nNo rebar\n" +
+                "12.4.3 - TOTAL STRIP BOTTOM DISPOSITION\n   (1)\n   (2)\n   (3)\n   (4)\n   2   8   2.40   6   5   19.20\nNo rebar\n"));
+            Assert.DoesNotContain("10.2.2 Total Strip Steel Disposition", rpt);
+            string disposition = Section(rpt, "11.2.2 Total Strip Steel Disposition", "~END_DATA_TAB");
+            Assert.Contains("\n1 7  TOP 0.00 4 5 8.00\n", disposition);
+            Assert.Contains("\n2 8  BOT 2.40 6 5 19.20\n", disposition);
         }
 
         [Fact]

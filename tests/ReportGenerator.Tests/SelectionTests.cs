@@ -145,12 +145,12 @@ namespace ReportGenerator.Tests
         {
             using (var form = Ui.Open("twospan"))
             {
-                Ui.Answering(() => Ui.Click(form, "CompanyInfo"), Ui.Fill("Acme Engineers", "12 Main Street", "logo.bmp"));
+                Ui.Answering(() => Ui.Click(form, "CompanyInfo"), Ui.Fill("Smith & Jones <Engineers>", "12 Main Street", "logo.bmp"));
             }
             using (var form = Ui.Open("twospan", freshSettings: false))
             {
                 CDoc doc = Ui.Get<CDoc>(form, "myDoc");
-                Assert.Equal("Acme Engineers", doc.CompanyInfo1);
+                Assert.Equal("Smith & Jones <Engineers>", doc.CompanyInfo1);
                 Assert.Equal("12 Main Street", doc.CompanyInfo2);
                 Assert.Equal("logo.bmp", doc.CompanyLogo);
             }

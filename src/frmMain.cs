@@ -421,7 +421,7 @@ namespace ReportGenerator
 			xmlRDL.WriteElementString("IntegratedSecurity", "true");
 			xmlRDL.WriteEndElement();
 			xmlRDL.WriteEndElement();
-            xmlRDL.WriteEndElement();
+			xmlRDL.WriteEndElement();
 
 			xmlRDL.WriteStartElement("DataSets");
 			xmlRDL.WriteStartElement("DataSet");
@@ -446,7 +446,7 @@ namespace ReportGenerator
 			xmlRDL.WriteEndElement();
 
 
-			/// Generate the port body.
+			// Generate the report body.
 			xmlRDL.WriteStartElement("Body");
 			xmlRDL.WriteElementString("Height", "5in");
 			xmlRDL.WriteStartElement("ReportItems");
@@ -460,7 +460,7 @@ namespace ReportGenerator
 			// below. For example, 4 fields give "6in", and 3 give "4.5in" in any culture.
 			xmlRDL.WriteElementString("Width", (m_fields.Count * 1.5).ToString(System.Globalization.CultureInfo.InvariantCulture) + "in");
 
-			/// Generate the table columns
+			// Generate the table columns
 			xmlRDL.WriteStartElement("TableColumns");
 			// There is one TableColumn per field. The header and detail rows each emit one
 			// TableCell per field as well, so all three loops must stay over the same list.
@@ -567,10 +567,9 @@ namespace ReportGenerator
 
 		private void PublishReport()
 		{
-			ReportGenerator.SQLRS.ReportingService rs = new ReportGenerator.SQLRS.ReportingService();
+			ReportingService rs = new ReportingService();
 			rs.Credentials = System.Net.CredentialCache.DefaultCredentials;
 
-			UTF8Encoding encoding = new UTF8Encoding();
 			// The RDL is read from the text box rather than from m_sRDL, so any manual edits on
 			// the RDL tab are what gets published.
 			Byte[]		definition = new UTF8Encoding().GetBytes(txtRDL.Text);
@@ -605,7 +604,7 @@ namespace ReportGenerator
 			ReportingService rs = new ReportingService();
 			rs.Credentials = System.Net.CredentialCache.DefaultCredentials;
 
-            byte[] result = null;
+			byte[] result = null;
 			// This path has to match the root folder and name used in PublishReport, or the report
 			// that was just published is not the one rendered.
 			string reportPath = "/" + tvwTables.SelectedNode.Text;
@@ -626,8 +625,7 @@ namespace ReportGenerator
 			string[] streamIDs = null;
 
 			// A session header is attached to the render request.
-			SessionHeader SessionHeader = new SessionHeader();
-			rs.SessionHeaderValue = SessionHeader;
+			rs.SessionHeaderValue = new SessionHeader();
 
 			try
 			{
@@ -637,7 +635,7 @@ namespace ReportGenerator
 				if (picPreview.Image != null)
 					picPreview.Image.Dispose();
 				picPreview.Image = Image.FromStream(new MemoryStream(result));
-    			tabMainPublish.AutoScroll = true;
+				tabMainPublish.AutoScroll = true;
 				tabMainPublish.Invalidate();
 			}
 			catch (System.Web.Services.Protocols.SoapException exc)

@@ -16,14 +16,14 @@ namespace ReportGenerator
         /// </summary>
         void InsertRebarQuantity()
         {
-            List<string> a = new List<string>();
+            List<string> lines = new List<string>();
             //INSERT HEADING
             GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 9, 1, 0, 0, 0);
             GeneralDataBlock.WriteBlankLine(1);
-            a.Clear();
-            a.Add("MILD STEEL");
-            GeneralDataBlock.WriteTextBlock(a);
-            a.Clear();
+            lines.Clear();
+            lines.Add("MILD STEEL");
+            GeneralDataBlock.WriteTextBlock(lines);
+            lines.Clear();
         }
 
         /// <summary>
@@ -34,11 +34,11 @@ namespace ReportGenerator
             //INSERT HEADING
             GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 12, 1, 0, 0, 0);
             GeneralDataBlock.WriteBlankLine(1);
-            List<string> a = new List<string>();
-            a.Clear();
-            a.Add("B.3 Design Moment ");
-            GeneralDataBlock.WriteTextBlock(a);
-            a.Clear();
+            List<string> lines = new List<string>();
+            lines.Clear();
+            lines.Add("B.3 Design Moment ");
+            GeneralDataBlock.WriteTextBlock(lines);
+            lines.Clear();
             GeneralDataBlock.WriteBlankLine(1);
         }
 
@@ -50,11 +50,11 @@ namespace ReportGenerator
             //INSERT HEADING
             GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 12, 1, 0, 0, 0);
             GeneralDataBlock.WriteBlankLine(1);
-            List<string> a = new List<string>();
-            a.Clear();
-            a.Add("B.4 Tendon Profile ");
-            GeneralDataBlock.WriteTextBlock(a);
-            a.Clear();
+            List<string> lines = new List<string>();
+            lines.Clear();
+            lines.Add("B.4 Tendon Profile ");
+            GeneralDataBlock.WriteTextBlock(lines);
+            lines.Clear();
             GeneralDataBlock.WriteBlankLine(1);
         }
 
@@ -67,13 +67,13 @@ namespace ReportGenerator
         {
             //INSERT HEADING
             GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 12, 1, 0, 0, 0);
-            List<string> a = new List<string>();
-            a.Clear();
+            List<string> lines = new List<string>();
+            lines.Clear();
             // The break comes before the title, so each strip report starts on a new page.
             GeneralDataBlock.AddPageBreak();
-            a.Add("B. Design Strip Report: " + GetDocument().SpecificTitle);
-            a.Add("B.1 Geometry");
-            GeneralDataBlock.WriteTextBlock(a);
+            lines.Add("B. Design Strip Report: " + GetDocument().SpecificTitle);
+            lines.Add("B.1 Geometry");
+            GeneralDataBlock.WriteTextBlock(lines);
 
             bool continueReport = true;
             string graphic = "GeomPlan";
@@ -83,13 +83,13 @@ namespace ReportGenerator
             // entries.
             // GDI+ opens the bitmap by this path, so it takes the platform's separators.
             fullPath = (GetDocument().ArgumentList[0] + "\\" + GetDocument().ArgumentList[1] + graphic).Replace('\\', Path.DirectorySeparatorChar);
-            a.Clear();
+            lines.Clear();
             if (File.Exists(fullPath + ".bmp"))
             {
                 GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 12, 1, 0, 0, 0);
                 GeneralDataBlock.WriteBlankLine(1);
-                a.Add("- Plan");
-                GeneralDataBlock.WriteTextBlock(a);
+                lines.Add("- Plan");
+                GeneralDataBlock.WriteTextBlock(lines);
                 // With makePng set, the bitmap is re-saved as a .png beside the .bmp, replacing
                 // any existing .png, and the .png is what gets embedded.
                 if (makePng)
@@ -117,13 +117,13 @@ namespace ReportGenerator
             graphic = "GeomElev";
             fullPath = "";
             fullPath = (GetDocument().ArgumentList[0] + "\\" + GetDocument().ArgumentList[1] + graphic).Replace('\\', Path.DirectorySeparatorChar);
-            a.Clear();
+            lines.Clear();
             if (File.Exists(fullPath + ".bmp"))
             {
                 GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 12, 1, 0, 0, 0);
                 GeneralDataBlock.WriteBlankLine(1);
-                a.Add("- Elevation");
-                GeneralDataBlock.WriteTextBlock(a);
+                lines.Add("- Elevation");
+                GeneralDataBlock.WriteTextBlock(lines);
                 if (makePng)
                 {
                     Bitmap temp = new Bitmap(fullPath + ".bmp");
@@ -142,7 +142,7 @@ namespace ReportGenerator
                 continueReport = false;
             }
 
-            a.Clear();
+            lines.Clear();
             GeneralDataBlock.AddPageBreak();
             return continueReport;
         }
@@ -159,10 +159,10 @@ namespace ReportGenerator
 
             //INSERT HEADING
             GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 12, 1, 0, 0, 0);
-            List<string> a = new List<string>();
-            a.Add("B.2 Applied loads");
-            GeneralDataBlock.WriteTextBlock(a);
-            a.Clear();
+            List<string> lines = new List<string>();
+            lines.Add("B.2 Applied loads");
+            GeneralDataBlock.WriteTextBlock(lines);
+            lines.Clear();
             string graphic = "LoadElevSW";
             string fullPath = "";
             // The path is built the same way as the geometry images, for example
@@ -172,8 +172,8 @@ namespace ReportGenerator
             {
                 GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 12, 1, 0, 0, 0);
                 GeneralDataBlock.WriteBlankLine(1);
-                a.Add("- Self Weight");
-                GeneralDataBlock.WriteTextBlock(a);
+                lines.Add("- Self Weight");
+                GeneralDataBlock.WriteTextBlock(lines);
                 if (makePng)
                 {
                     Bitmap temp = new Bitmap(fullPath + ".bmp");
@@ -187,7 +187,7 @@ namespace ReportGenerator
                 }
                 GeneralDataBlock.WriteBlankLine(1);
             }
-            a.Clear();
+            lines.Clear();
 
             graphic = "LoadElevSDL";
             fullPath = "";
@@ -197,8 +197,8 @@ namespace ReportGenerator
             {
                 GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 12, 1, 0, 0, 0);
                 GeneralDataBlock.WriteBlankLine(1);
-                a.Add("- Superimposed Dead Load");
-                GeneralDataBlock.WriteTextBlock(a);
+                lines.Add("- Superimposed Dead Load");
+                GeneralDataBlock.WriteTextBlock(lines);
                 if (makePng)
                 {
                     Bitmap temp = new Bitmap(fullPath + ".bmp");
@@ -212,7 +212,7 @@ namespace ReportGenerator
                 }
                 GeneralDataBlock.WriteBlankLine(1);
             }
-            a.Clear();
+            lines.Clear();
 
             graphic = "LoadElevLive";
             fullPath = "";
@@ -222,8 +222,8 @@ namespace ReportGenerator
             {
                 GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 12, 1, 0, 0, 0);
                 GeneralDataBlock.WriteBlankLine(1);
-                a.Add("- Live Load");
-                GeneralDataBlock.WriteTextBlock(a);
+                lines.Add("- Live Load");
+                GeneralDataBlock.WriteTextBlock(lines);
                 if (makePng)
                 {
                     Bitmap temp = new Bitmap(fullPath + ".bmp");
@@ -237,7 +237,7 @@ namespace ReportGenerator
                 }
                 GeneralDataBlock.WriteBlankLine(1);
             }
-            a.Clear();
+            lines.Clear();
 
             graphic = "LoadElevX";
             fullPath = "";
@@ -247,8 +247,8 @@ namespace ReportGenerator
             {
                 GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 12, 1, 0, 0, 0);
                 GeneralDataBlock.WriteBlankLine(1);
-                a.Add("- X Load");
-                GeneralDataBlock.WriteTextBlock(a);
+                lines.Add("- X Load");
+                GeneralDataBlock.WriteTextBlock(lines);
                 if (makePng)
                 {
                     Bitmap temp = new Bitmap(fullPath + ".bmp");
@@ -262,7 +262,7 @@ namespace ReportGenerator
                 }
                 GeneralDataBlock.WriteBlankLine(1);
             }
-            a.Clear();
+            lines.Clear();
 
             graphic = "LoadElevLat";
             fullPath = "";
@@ -272,8 +272,8 @@ namespace ReportGenerator
             {
                 GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 12, 1, 0, 0, 0);
                 GeneralDataBlock.WriteBlankLine(1);
-                a.Add("- Lateral Load");
-                GeneralDataBlock.WriteTextBlock(a);
+                lines.Add("- Lateral Load");
+                GeneralDataBlock.WriteTextBlock(lines);
                 if (makePng)
                 {
                     Bitmap temp = new Bitmap(fullPath + ".bmp");
@@ -287,7 +287,7 @@ namespace ReportGenerator
                 }
                 GeneralDataBlock.WriteBlankLine(1);
             }
-            a.Clear();
+            lines.Clear();
 
             GeneralDataBlock.AddPageBreak();
             return continueReport;
@@ -301,11 +301,11 @@ namespace ReportGenerator
             //INSERT HEADING
             GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 12, 1, 0, 0, 0);
             GeneralDataBlock.WriteBlankLine(1);
-            List<string> a = new List<string>();
-            a.Clear();
-            a.Add("B.5 Stress check results / Code check ");
-            GeneralDataBlock.WriteTextBlock(a);
-            a.Clear();
+            List<string> lines = new List<string>();
+            lines.Clear();
+            lines.Add("B.5 Stress check results / Code check ");
+            GeneralDataBlock.WriteTextBlock(lines);
+            lines.Clear();
             GeneralDataBlock.WriteBlankLine(1);
         }
         /// <summary>
@@ -316,10 +316,10 @@ namespace ReportGenerator
             GeneralDataBlock.AddPageBreak();
             //INSERT HEADING
             GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 12, 1, 0, 0, 0);
-            List<string> a = new List<string>();
-            a.Clear();
-            a.Add("B.6 Rebar Report ");
-            GeneralDataBlock.WriteTextBlock(a);
+            List<string> lines = new List<string>();
+            lines.Clear();
+            lines.Add("B.6 Rebar Report ");
+            GeneralDataBlock.WriteTextBlock(lines);
             GeneralDataBlock.WriteBlankLine(1);
 
             // The base reinforcement section is added only when IncBaseReinforcement is exactly 1.
@@ -335,7 +335,7 @@ namespace ReportGenerator
         /// </summary>
         void CreateLegend()
         {
-            List<string> a = new List<string>();
+            List<string> lines = new List<string>();
             // When both 2.1 and 2.2 are selected, only one legend is written, titled 2.2, and it
             // includes the extra segment row.
             if (GetDocument().Sec_2_1 || GetDocument().Sec_2_2)
@@ -343,192 +343,192 @@ namespace ReportGenerator
                 // Each legend title uses the third style argument as 1 and its rows use 0; the
                 // size stays at 9 throughout.
                 GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 9, 1, 0, 0, 0);
-                a.Clear();
+                lines.Clear();
                 if (GetDocument().Sec_2_2)
                 {
-                    a.Add("Legend (2.2):");
+                    lines.Add("Legend (2.2):");
                 }
                 else
                 {
-                    a.Add("Legend (2.1):");
+                    lines.Add("Legend (2.1):");
                 }
-                GeneralDataBlock.WriteTextBlock(a);
+                GeneralDataBlock.WriteTextBlock(lines);
                 GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 9, 0, 0, 0, 0);
-                a.Clear();
+                lines.Clear();
                 // Each row is an abbreviation, a tab, then its meaning, so the meanings line up in
                 // a column.
-                a.Add("Span\tC = Cantilever");
+                lines.Add("Span\tC = Cantilever");
                 if (GetDocument().Sec_2_2)
                 {
-                    a.Add("Seg.\tSegment number");
+                    lines.Add("Seg.\tSegment number");
                 }
-                a.Add("Form\t1 = Rectangular, 2 = T or Inverted L, 3 = I, 4 = Extended T or L section");
-                a.Add("Rh\tElevation of top surface");
-                a.Add("TF\tTop flange");
-                a.Add("MF\tMiddle flange");
-                a.Add("BF\tBottom flange");
-                GeneralDataBlock.WriteTextBlock(a);
+                lines.Add("Form\t1 = Rectangular, 2 = T or Inverted L, 3 = I, 4 = Extended T or L section");
+                lines.Add("Rh\tElevation of top surface");
+                lines.Add("TF\tTop flange");
+                lines.Add("MF\tMiddle flange");
+                lines.Add("BF\tBottom flange");
+                GeneralDataBlock.WriteTextBlock(lines);
                 GeneralDataBlock.WriteBlankLine(1);
             }
             if (GetDocument().Sec_2_5)
             {
                 GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 9, 1, 0, 0, 0);
-                a.Clear();
-                a.Add("Legend (2.5):");
-                GeneralDataBlock.WriteTextBlock(a);
+                lines.Clear();
+                lines.Add("Legend (2.5):");
+                GeneralDataBlock.WriteTextBlock(lines);
                 GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 9, 0, 0, 0, 0);
-                a.Clear();
+                lines.Clear();
                 // Two columns are laid side by side with tabs, caps on the left and drop panels on
                 // the right. The tab counts differ per row to keep the right column aligned.
-                a.Add("Drop Cap Dimensions:\t\tDrop Panel Dimensions:");
-                a.Add("CAP T = Total depth of cap\t\tDROP TL = Total depth left of joint"); 
-                a.Add("CAP B = Transverse Width\t\tDROP TR = Total depth right of joint"); 
-                a.Add("CAP DL = Extension left of joint\tDROP B = Transverse Width");
-                a.Add("CAP DR = Extension right of joint\tDROP L = Extension left of joint");
+                lines.Add("Drop Cap Dimensions:\t\tDrop Panel Dimensions:");
+                lines.Add("CAP T = Total depth of cap\t\tDROP TL = Total depth left of joint"); 
+                lines.Add("CAP B = Transverse Width\t\tDROP TR = Total depth right of joint"); 
+                lines.Add("CAP DL = Extension left of joint\tDROP B = Transverse Width");
+                lines.Add("CAP DR = Extension right of joint\tDROP L = Extension left of joint");
                 // The cap column has only four entries, so this row fills its place and keeps the
                 // fifth drop panel entry in the right column.
-                a.Add("--- \t\t\tDROP R = Extension right of joint");
-                GeneralDataBlock.WriteTextBlock(a);
+                lines.Add("--- \t\t\tDROP R = Extension right of joint");
+                GeneralDataBlock.WriteTextBlock(lines);
                 GeneralDataBlock.WriteBlankLine(1);
             }
             if (GetDocument().Sec_2_7)
             {
                 GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 9, 1, 0, 0, 0);
-                a.Clear();
-                a.Add("Legend (2.7):");
-                GeneralDataBlock.WriteTextBlock(a);
+                lines.Clear();
+                lines.Add("Legend (2.7):");
+                GeneralDataBlock.WriteTextBlock(lines);
                 GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 9, 0, 0, 0, 0);
-                a.Clear();   
-                a.Add("The Column Boundary Condition (CBC):");
-                a.Add("Fixed at both\t\t\t\t1");
-                a.Add("Hinged at near end, fixed at far end\t\t2");
-                a.Add("Fixed at near end, hinged at far end\t\t3");
-                a.Add("Fixed at near end, roller with rotational fixity at far end\t4");
-                a.Add("LC\tLower Column");
-                a.Add("UC\tUpper Column");
-                GeneralDataBlock.WriteTextBlock(a);
+                lines.Clear();   
+                lines.Add("The Column Boundary Condition (CBC):");
+                lines.Add("Fixed at both\t\t\t\t1");
+                lines.Add("Hinged at near end, fixed at far end\t\t2");
+                lines.Add("Fixed at near end, hinged at far end\t\t3");
+                lines.Add("Fixed at near end, roller with rotational fixity at far end\t4");
+                lines.Add("LC\tLower Column");
+                lines.Add("UC\tUpper Column");
+                GeneralDataBlock.WriteTextBlock(lines);
                 GeneralDataBlock.WriteBlankLine(1);
             }
             if (GetDocument().Sec_3_1)
             {
                 GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 9, 1, 0, 0, 0);
-                a.Clear();
-                a.Add("Legend (3.1):");
-                GeneralDataBlock.WriteTextBlock(a);
+                lines.Clear();
+                lines.Add("Legend (3.1):");
+                GeneralDataBlock.WriteTextBlock(lines);
                 GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 9, 0, 0, 0, 0);
-                a.Clear();
-                a.Add("Class:\tSW: Selfweight, LL: Live Load, SDL: Superimposed Dead Load, X: Other Loading");
+                lines.Clear();
+                lines.Add("Class:\tSW: Selfweight, LL: Live Load, SDL: Superimposed Dead Load, X: Other Loading");
                 // The embedded newline and tab continue the type list on a second, indented line
                 // within a single row.
-                a.Add("Type:\tU: Uniform, P: Partial Uniform, L: Line Load, M: Applied Moment\n\tC: Concentrated Load, R: Triangle, V: Variable, T: Trapezoidal");
-                GeneralDataBlock.WriteTextBlock(a);
+                lines.Add("Type:\tU: Uniform, P: Partial Uniform, L: Line Load, M: Applied Moment\n\tC: Concentrated Load, R: Triangle, V: Variable, T: Trapezoidal");
+                GeneralDataBlock.WriteTextBlock(lines);
                 GeneralDataBlock.WriteBlankLine(1);
             }
             if (GetDocument().Sec_4_1 || GetDocument().Sec_4_2)
             {
                 GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 9, 1, 0, 0, 0);
-                a.Clear();
-                a.Add("Legend (4.1, 4.2):");
-                GeneralDataBlock.WriteTextBlock(a);
+                lines.Clear();
+                lines.Add("Legend (4.1, 4.2):");
+                GeneralDataBlock.WriteTextBlock(lines);
                 GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 9, 0, 0, 0, 0);
-                a.Clear();
-                a.Add("Yb: distance from centroid to bottom fiber");
-                a.Add("Yt: distance from centroid to top fiber");
-                a.Add("I: gross moment of inertia");
-                GeneralDataBlock.WriteTextBlock(a);
+                lines.Clear();
+                lines.Add("Yb: distance from centroid to bottom fiber");
+                lines.Add("Yt: distance from centroid to top fiber");
+                lines.Add("I: gross moment of inertia");
+                GeneralDataBlock.WriteTextBlock(lines);
                 GeneralDataBlock.WriteBlankLine(1);
             }
             if (GetDocument().Sec_7_1)
             {
                 GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 9, 1, 0, 0, 0);
-                a.Clear();
-                a.Add("Legend (7.1):");
-                GeneralDataBlock.WriteTextBlock(a);
+                lines.Clear();
+                lines.Add("Legend (7.1):");
+                GeneralDataBlock.WriteTextBlock(lines);
                 GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 9, 0, 0, 0, 0);
-                a.Clear();
-                a.Add("Type");
-                a.Add("  1 = reversed parabola");
-                a.Add("  2 = simple parabola with straight portion over support");
-                a.Add("  3 = harped tendon");
-                a.Add("  4 = straight tendon");
-                a.Add("  5 = extended reversed parabola");
-                GeneralDataBlock.WriteTextBlock(a);
+                lines.Clear();
+                lines.Add("Type");
+                lines.Add("  1 = reversed parabola");
+                lines.Add("  2 = simple parabola with straight portion over support");
+                lines.Add("  3 = harped tendon");
+                lines.Add("  4 = straight tendon");
+                lines.Add("  5 = extended reversed parabola");
+                GeneralDataBlock.WriteTextBlock(lines);
                 GeneralDataBlock.WriteBlankLine(1);
             }
             if (GetDocument().Sec_7_2)
             {
                 GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 9, 1, 0, 0, 0);
-                a.Clear();
-                a.Add("Legend (7.2):");
-                GeneralDataBlock.WriteTextBlock(a);
+                lines.Clear();
+                lines.Add("Legend (7.2):");
+                GeneralDataBlock.WriteTextBlock(lines);
                 GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 9, 0, 0, 0, 0);
-                a.Clear();
-                a.Add("CGS C1: CGS of left middle point of tendon for type 5 profile");
-                a.Add("CGS C2: CGS of right middle point of tendon for type 5 profile or middle point of other types");
-                GeneralDataBlock.WriteTextBlock(a);
+                lines.Clear();
+                lines.Add("CGS C1: CGS of left middle point of tendon for type 5 profile");
+                lines.Add("CGS C2: CGS of right middle point of tendon for type 5 profile or middle point of other types");
+                GeneralDataBlock.WriteTextBlock(lines);
                 GeneralDataBlock.WriteBlankLine(1);
             }
             if (GetDocument().Sec_7_3)
             {
                 GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 9, 1, 0, 0, 0);
-                a.Clear();
-                a.Add("Legend (7.3):");
-                GeneralDataBlock.WriteTextBlock(a);
+                lines.Clear();
+                lines.Add("Legend (7.3):");
+                GeneralDataBlock.WriteTextBlock(lines);
                 GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 9, 0, 0, 0, 0);
-                a.Clear();
-                a.Add("From: Starting span of tendon");
-                a.Add("To: End span of tendon");
-                a.Add("Extension: Extension of the tendon after last span into the next span normalized to then span length");
-                GeneralDataBlock.WriteTextBlock(a);
+                lines.Clear();
+                lines.Add("From: Starting span of tendon");
+                lines.Add("To: End span of tendon");
+                lines.Add("Extension: Extension of the tendon after last span into the next span normalized to then span length");
+                GeneralDataBlock.WriteTextBlock(lines);
                 GeneralDataBlock.WriteBlankLine(1);
             }
             if (GetDocument().Sec_10_1 || GetDocument().Sec_11_1)
             {
                 GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 9, 1, 0, 0, 0);
-                a.Clear();
-                a.Add("Legend (10.1, 11.1):");
-                GeneralDataBlock.WriteTextBlock(a);
+                lines.Clear();
+                lines.Add("Legend (10.1, 11.1):");
+                GeneralDataBlock.WriteTextBlock(lines);
                 GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 9, 0, 0, 0, 0);
-                a.Clear();
-                a.Add("From: Beginning of rebar measured from left support of the span");
-                a.Add("To: End of rebar measured from left support of the span");
-                a.Add("As Required: Envelope of minimum and ultimate rebar");
-                a.Add("Ultimate: Required rebar for ultimate load combinations");
-                a.Add("Minimum: Required minimum rebar");
-                GeneralDataBlock.WriteTextBlock(a);
+                lines.Clear();
+                lines.Add("From: Beginning of rebar measured from left support of the span");
+                lines.Add("To: End of rebar measured from left support of the span");
+                lines.Add("As Required: Envelope of minimum and ultimate rebar");
+                lines.Add("Ultimate: Required rebar for ultimate load combinations");
+                lines.Add("Minimum: Required minimum rebar");
+                GeneralDataBlock.WriteTextBlock(lines);
                 GeneralDataBlock.WriteBlankLine(1);
             }
             if (GetDocument().Sec_10_2 || GetDocument().Sec_11_2)
             {
                 GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 9, 1, 0, 0, 0);
-                a.Clear();
-                a.Add("Legend (10.2, 11_2):");
-                GeneralDataBlock.WriteTextBlock(a);
+                lines.Clear();
+                lines.Add("Legend (10.2, 11_2):");
+                GeneralDataBlock.WriteTextBlock(lines);
                 GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 9, 0, 0, 0, 0);
-                a.Clear();
-                a.Add("ID: ID number of the bar as shown on graph");
-                a.Add("From: Beginning of rebar measured from left support of the span");
-                a.Add("Quantity: Number of bars");
-                a.Add("Size: Bar number");
-                a.Add("Length: Total length of the bar");
-                a.Add("Area: Area of reinforcement");
-                GeneralDataBlock.WriteTextBlock(a);
+                lines.Clear();
+                lines.Add("ID: ID number of the bar as shown on graph");
+                lines.Add("From: Beginning of rebar measured from left support of the span");
+                lines.Add("Quantity: Number of bars");
+                lines.Add("Size: Bar number");
+                lines.Add("Length: Total length of the bar");
+                lines.Add("Area: Area of reinforcement");
+                GeneralDataBlock.WriteTextBlock(lines);
                 GeneralDataBlock.WriteBlankLine(1);
             }
             if (GetDocument().Sec_12)
             {
                 GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 9, 1, 0, 0, 0);
-                a.Clear();
-                a.Add("Legend (12):");
-                GeneralDataBlock.WriteTextBlock(a);
+                lines.Clear();
+                lines.Add("Legend (12):");
+                GeneralDataBlock.WriteTextBlock(lines);
                 GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 9, 0, 0, 0, 0);
-                a.Clear();
-                a.Add("d: Effective depth of section for shear rebar calculation");
-                a.Add("Vu: Ultimate shear");
-                a.Add("Ratio: ratio of ultimate to allowable shear stress");
-                a.Add("Req.: Required shear reinforcement per unit length");
-                a.Add("Spacing: Spacing between shear rebar");
-                GeneralDataBlock.WriteTextBlock(a);
+                lines.Clear();
+                lines.Add("d: Effective depth of section for shear rebar calculation");
+                lines.Add("Vu: Ultimate shear");
+                lines.Add("Ratio: ratio of ultimate to allowable shear stress");
+                lines.Add("Req.: Required shear reinforcement per unit length");
+                lines.Add("Spacing: Spacing between shear rebar");
+                GeneralDataBlock.WriteTextBlock(lines);
                 GeneralDataBlock.WriteBlankLine(1);
             }
             if (GetDocument().Sec_13)
@@ -537,72 +537,72 @@ namespace ReportGenerator
                 // ArgumentList[0] folder and then edited, instead of being typed here.
                 BlockPunchingShear punchingShear = new BlockPunchingShear(GetDocument());
                 GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 9, 1, 0, 0, 0);
-                a.Clear();
-                a.Add("Legend (13):");
-                GeneralDataBlock.WriteTextBlock(a);
+                lines.Clear();
+                lines.Add("Legend (13):");
+                GeneralDataBlock.WriteTextBlock(lines);
                 GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 9, 0, 0, 0, 0);
-                a.Clear();
+                lines.Clear();
                 //READ LEGEND FROM PUNCHING SHEAR OUTPUT
-                a = punchingShear.ReadBlockData("LEGEND:", 4, "Note", GetDocument().ArgumentList[0] + "\\punout_compact.dat");
+                lines = punchingShear.ReadBlockData("LEGEND:", 4, "Note", GetDocument().ArgumentList[0] + "\\punout_compact.dat");
                 // Rows mentioning SHstr and BMstr are removed, and the TOTstr row is replaced by a
                 // single "Stress" row, so the legend lists one combined stress column.
-                for (int i = 0; i < a.Count; i++)
+                for (int i = 0; i < lines.Count; i++)
                 {
-                    if (a[i].Contains("SHstr"))
+                    if (lines[i].Contains("SHstr"))
                     {
-                        a.RemoveAt(i);
+                        lines.RemoveAt(i);
                     }
                 }
-                for (int i = 0; i < a.Count; i++)
+                for (int i = 0; i < lines.Count; i++)
                 {
-                    if (a[i].Contains("BMstr"))
+                    if (lines[i].Contains("BMstr"))
                     {
-                        a.RemoveAt(i);
+                        lines.RemoveAt(i);
                     }
                 }
-                for (int i = 0; i < a.Count; i++)
+                for (int i = 0; i < lines.Count; i++)
                 {
-                    if (a[i].Contains("TOTstr"))
+                    if (lines[i].Contains("TOTstr"))
                     {
-                        a[i] = " Stress                                  : Maximum stress";
+                        lines[i] = " Stress                                  : Maximum stress";
                     }
                 }
                 // The column or support ID row is removed from the legend.
-                for (int i = 0; i < a.Count; i++)
+                for (int i = 0; i < lines.Count; i++)
                 {
-                    if (a[i].Contains("Column/Support ID"))
+                    if (lines[i].Contains("Column/Support ID"))
                     {
-                        a.RemoveAt(i);
+                        lines.RemoveAt(i);
                     }
                 }
-                GeneralDataBlock.WriteTextBlock(a);
+                GeneralDataBlock.WriteTextBlock(lines);
                 GeneralDataBlock.WriteBlankLine(1);
             }
             if (GetDocument().Sec_15_3)
             {
                 GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 9, 1, 0, 0, 0);
-                a.Clear();
-                a.Add("Legend (15.3):");
-                GeneralDataBlock.WriteTextBlock(a);
+                lines.Clear();
+                lines.Add("Legend (15.3):");
+                GeneralDataBlock.WriteTextBlock(lines);
                 GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 9, 0, 0, 0, 0);
-                a.Clear();
-                a.Add("FL: Friction loss");
-                a.Add("LTL: Long term loss");
-                GeneralDataBlock.WriteTextBlock(a);
+                lines.Clear();
+                lines.Add("FL: Friction loss");
+                lines.Add("LTL: Long term loss");
+                GeneralDataBlock.WriteTextBlock(lines);
                 GeneralDataBlock.WriteBlankLine(1);
             }
             if (GetDocument().Sec_22)
             {
                 GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 9, 1, 0, 0, 0);
-                a.Clear();
-                a.Add("Legend (22):");
-                GeneralDataBlock.WriteTextBlock(a);
+                lines.Clear();
+                lines.Add("Legend (22):");
+                GeneralDataBlock.WriteTextBlock(lines);
                 GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 9, 0, 0, 0, 0);
-                a.Clear();
-                a.Add("TYPE");
-                a.Add("1 = Uniform                  2 = Concentrated");
-                a.Add("3 = Partial Uniform      4 = Applied Moment");
-                GeneralDataBlock.WriteTextBlock(a);
+                lines.Clear();
+                lines.Add("TYPE");
+                lines.Add("1 = Uniform                  2 = Concentrated");
+                lines.Add("3 = Partial Uniform      4 = Applied Moment");
+                GeneralDataBlock.WriteTextBlock(lines);
                 GeneralDataBlock.WriteBlankLine(1);
             }
             if (GetDocument().Sec_30)
@@ -611,42 +611,42 @@ namespace ReportGenerator
                 // same legend appears twice under different titles.
                 BlockPunchingShear punchingShear = new BlockPunchingShear(GetDocument());
                 GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 9, 1, 0, 0, 0);
-                a.Clear();
-                a.Add("Legend (30):");
-                GeneralDataBlock.WriteTextBlock(a);
+                lines.Clear();
+                lines.Add("Legend (30):");
+                GeneralDataBlock.WriteTextBlock(lines);
                 GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 9, 0, 0, 0, 0);
-                a.Clear();
+                lines.Clear();
                 //READ LEGEND FROM PUNCHING SHEAR OUTPUT
-                a = punchingShear.ReadBlockData("LEGEND:", 4, "Note", GetDocument().ArgumentList[0] + "\\punout_compact.dat");
-                for (int i = 0; i < a.Count; i++)
+                lines = punchingShear.ReadBlockData("LEGEND:", 4, "Note", GetDocument().ArgumentList[0] + "\\punout_compact.dat");
+                for (int i = 0; i < lines.Count; i++)
                 {
-                    if (a[i].Contains("SHstr"))
+                    if (lines[i].Contains("SHstr"))
                     {
-                        a.RemoveAt(i);
+                        lines.RemoveAt(i);
                     }
                 }
-                for (int i = 0; i < a.Count; i++)
+                for (int i = 0; i < lines.Count; i++)
                 {
-                    if (a[i].Contains("BMstr"))
+                    if (lines[i].Contains("BMstr"))
                     {
-                        a.RemoveAt(i);
+                        lines.RemoveAt(i);
                     }
                 }
-                for (int i = 0; i < a.Count; i++)
+                for (int i = 0; i < lines.Count; i++)
                 {
-                    if (a[i].Contains("TOTstr"))
+                    if (lines[i].Contains("TOTstr"))
                     {
-                        a[i] = " Stress                                  : Maximum stress";
+                        lines[i] = " Stress                                  : Maximum stress";
                     }
                 }
-                for (int i = 0; i < a.Count; i++)
+                for (int i = 0; i < lines.Count; i++)
                 {
-                    if (a[i].Contains("Column/Support ID"))
+                    if (lines[i].Contains("Column/Support ID"))
                     {
-                        a.RemoveAt(i);
+                        lines.RemoveAt(i);
                     }
                 }
-                GeneralDataBlock.WriteTextBlock(a);
+                GeneralDataBlock.WriteTextBlock(lines);
                 GeneralDataBlock.WriteBlankLine(1);
             }
         }
@@ -729,16 +729,16 @@ namespace ReportGenerator
         void AddBuildersumGraphicsEnvelope()
         {
             string fullPath = "";
-            List<string> a = new List<string>();
+            List<string> lines = new List<string>();
             foreach (CLoadCombination temp in GetDocument().LoadCombinations)
             {
                 if (temp.Draw)
                 {
                     //INSERT LOAD COMBINATION NAME
                     GeneralDataBlock.WriteFontStyleBlock("Arial", 10, 1, 0, 0, 1);
-                    a.Clear();
-                    a.Add("LOAD COMBINATION: " + temp.Name);
-                    GeneralDataBlock.WriteTextBlock(a);
+                    lines.Clear();
+                    lines.Add("LOAD COMBINATION: " + temp.Name);
+                    GeneralDataBlock.WriteTextBlock(lines);
 
                     //INSERT STRESS
                     if (temp.Category != "STRENGTH" && GetDocument().PTMode == 1)
@@ -752,15 +752,15 @@ namespace ReportGenerator
                         GeneralDataBlock.AddBitmap(fullPath, 300);
                         GeneralDataBlock.WriteBlankLine(1);
                         GeneralDataBlock.WriteFontStyleBlock("Times", 12, 1, 0, 0, 1);
-                        a.Clear();
+                        lines.Clear();
                         // ToUpper gives "SERVICE COMBINATION STRESSES", matching the other
                         // capitalised captions.
-                        a.Add("Service Combination Stresses".ToUpper());
-                        GeneralDataBlock.WriteTextBlock(a);
+                        lines.Add("Service Combination Stresses".ToUpper());
+                        GeneralDataBlock.WriteTextBlock(lines);
                         GeneralDataBlock.WriteFontStyleBlock("Times", 10, 1, 0, 0, 1);
-                        a.Clear();
-                        a.Add("(Tension stress positive)");
-                        GeneralDataBlock.WriteTextBlock(a);
+                        lines.Clear();
+                        lines.Add("(Tension stress positive)");
+                        GeneralDataBlock.WriteTextBlock(lines);
                     }
                 }
             }
@@ -772,7 +772,7 @@ namespace ReportGenerator
         void AddBuildersumGraphicsMoment()
         {
             string fullPath = "";
-            List<string> a = new List<string>();
+            List<string> lines = new List<string>();
             foreach (CLoadCombination temp in GetDocument().LoadCombinations)
             {
                 if (temp.Name.Contains("Envelope") && temp.Category.Contains("Envelope"))
@@ -780,22 +780,22 @@ namespace ReportGenerator
 
                     //INSERT LOAD COMBINATION NAME
                     GeneralDataBlock.WriteFontStyleBlock("Arial", 10, 1, 0, 0, 1);
-                    a.Clear();
-                    a.Add("LOAD COMBINATION: " + temp.Name);
-                    GeneralDataBlock.WriteTextBlock(a);
+                    lines.Clear();
+                    lines.Add("LOAD COMBINATION: " + temp.Name);
+                    GeneralDataBlock.WriteTextBlock(lines);
 
                     //INSERT MOMENT
                     fullPath = temp.Name + "_moment_" + GetDocument().FileName + ".wmf";
                     GeneralDataBlock.AddBitmap(fullPath, 0);
                     GeneralDataBlock.WriteBlankLine(1);
                     GeneralDataBlock.WriteFontStyleBlock("Times", 12, 1, 0, 0, 1);
-                    a.Clear();
-                    a.Add("DESIGN MOMENT");
-                    GeneralDataBlock.WriteTextBlock(a);
+                    lines.Clear();
+                    lines.Add("DESIGN MOMENT");
+                    GeneralDataBlock.WriteTextBlock(lines);
                     GeneralDataBlock.WriteFontStyleBlock("Times", 10, 1, 0, 0, 1);
-                    a.Clear();
-                    a.Add("(Moment is drawn on tension side)");
-                    GeneralDataBlock.WriteTextBlock(a);
+                    lines.Clear();
+                    lines.Add("(Moment is drawn on tension side)");
+                    GeneralDataBlock.WriteTextBlock(lines);
                 }
             }
         }
@@ -807,16 +807,16 @@ namespace ReportGenerator
         void AddBuildersumGraphics()
         {
             string fullPath = "";
-            List<string> a = new List<string>();
+            List<string> lines = new List<string>();
             foreach (CLoadCombination temp in GetDocument().LoadCombinations)
             {
                 if (temp.Draw)
                 {
                     //INSERT LOAD COMBINATION NAME
                     GeneralDataBlock.WriteFontStyleBlock("Arial", 10, 1, 0, 0, 1);
-                    a.Clear();
-                    a.Add("LOAD COMBINATION: " + temp.Name);
-                    GeneralDataBlock.WriteTextBlock(a);
+                    lines.Clear();
+                    lines.Add("LOAD COMBINATION: " + temp.Name);
+                    GeneralDataBlock.WriteTextBlock(lines);
 
                     //INSERT STRESS
                     if (temp.Category != "STRENGTH" && GetDocument().PTMode == 1)
@@ -828,13 +828,13 @@ namespace ReportGenerator
                         GeneralDataBlock.AddBitmap(fullPath, 300);
                         GeneralDataBlock.WriteBlankLine(1);
                         GeneralDataBlock.WriteFontStyleBlock("Times", 12, 1, 0, 0, 1);
-                        a.Clear();
-                        a.Add("Service Combination Stresses".ToUpper());
-                        GeneralDataBlock.WriteTextBlock(a);
+                        lines.Clear();
+                        lines.Add("Service Combination Stresses".ToUpper());
+                        GeneralDataBlock.WriteTextBlock(lines);
                         GeneralDataBlock.WriteFontStyleBlock("Times", 10, 1, 0, 0, 1);
-                        a.Clear();
-                        a.Add("(Tension stress positive)");
-                        GeneralDataBlock.WriteTextBlock(a);
+                        lines.Clear();
+                        lines.Add("(Tension stress positive)");
+                        GeneralDataBlock.WriteTextBlock(lines);
                     }
 
                     //INSERT MOMENT
@@ -842,26 +842,26 @@ namespace ReportGenerator
                     GeneralDataBlock.AddBitmap(fullPath, 0);
                     GeneralDataBlock.WriteBlankLine(1);
                     GeneralDataBlock.WriteFontStyleBlock("Times", 12, 1, 0, 0, 1);
-                    a.Clear();
-                    a.Add("DESIGN MOMENT");
-                    GeneralDataBlock.WriteTextBlock(a);
+                    lines.Clear();
+                    lines.Add("DESIGN MOMENT");
+                    GeneralDataBlock.WriteTextBlock(lines);
                     GeneralDataBlock.WriteFontStyleBlock("Times", 10, 1, 0, 0, 1);
-                    a.Clear();
-                    a.Add("(Moment is drawn on tension side)");
-                    GeneralDataBlock.WriteTextBlock(a);
+                    lines.Clear();
+                    lines.Add("(Moment is drawn on tension side)");
+                    GeneralDataBlock.WriteTextBlock(lines);
 
                     //INSERT REBAR
                     fullPath = temp.Name + "_rebar_" + GetDocument().FileName + ".wmf";
                     GeneralDataBlock.AddBitmap(fullPath, 0);
                     GeneralDataBlock.WriteBlankLine(1);
                     GeneralDataBlock.WriteFontStyleBlock("Times", 12, 1, 0, 0, 1);
-                    a.Clear();
-                    a.Add("REINFORCEMENT");
-                    GeneralDataBlock.WriteTextBlock(a);
+                    lines.Clear();
+                    lines.Add("REINFORCEMENT");
+                    GeneralDataBlock.WriteTextBlock(lines);
                     GeneralDataBlock.WriteFontStyleBlock("Times", 10, 1, 0, 0, 1);
-                    a.Clear();
-                    a.Add("REQUIRED AND PROVIDED");
-                    GeneralDataBlock.WriteTextBlock(a);
+                    lines.Clear();
+                    lines.Add("REQUIRED AND PROVIDED");
+                    GeneralDataBlock.WriteTextBlock(lines);
 
                     // The break follows each combination, so a following section starts on a fresh
                     // page.

@@ -285,7 +285,7 @@ namespace ReportGenerator
             mySaveDialog.Filter = "*.rtf | *.rtf";
             mySaveDialog.AddExtension = true;
             mySaveDialog.InitialDirectory = GetDocument().ArgumentList[0];
-            string myntabfile = GetDocument().ArgumentList[0].Trim() + "\\";
+            string runFolder = GetDocument().ArgumentList[0].Trim() + "\\";
             if (GetDocument().ProgramFolder == "")
             {
                 MessageBox.Show("Report Generator Cannot find the location of ADAPT program.");
@@ -308,7 +308,7 @@ namespace ReportGenerator
                 {
                     // Builder files and graphs are read and written by relative name, so the
                     // argument folder must be current before they are produced.
-                    Directory.SetCurrentDirectory(myntabfile);
+                    Directory.SetCurrentDirectory(runFolder);
                     CreateBuilderSumFile();
                     CallBuildersum();
 
@@ -349,7 +349,7 @@ namespace ReportGenerator
                     {
                         // The argument folder is made current again just before ProcessBlocks, so
                         // the relative graph files resolve there.
-                        Directory.SetCurrentDirectory(myntabfile);
+                        Directory.SetCurrentDirectory(runFolder);
                         ProcessBlocks(true);
                         processed = true;
 
